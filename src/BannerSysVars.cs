@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BannerSysVars : MonoBehaviour {
+	  public static bool initBanner = false;
+    public static bool loadedBanner = false;
+}
