@@ -72,7 +72,7 @@ public class AudioController : MonoBehaviour {
 		
 	}
 	
-	IEnumerator PlaySound (string sound, float volumeFactor, bool isLoop){
+	public IEnumerator PlaySound (string sound, float volumeFactor, bool isLoop){
 		
 		genericAudio.loop = isLoop;
 		genericAudio.enabled = true;
