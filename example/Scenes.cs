@@ -9,11 +9,18 @@ public static partial class Scenes
 	{
 		Engine.Build(Prefabs);
 		Engine.RegisterScene("loader", Loader);
-		Engine.RegisterScene("menu", () => { });
+		Engine.RegisterScene("menu", Menu);
+		Engine.RegisterScene("ruleta", () => { });
+		Engine.RegisterScene("tracks", () => { });
 	}
 
 	static void Prefabs()
 	{
+		GameObject music = new GameObject("FondMusic");
+		music.AddComponent<AudioSource>().loop = true;
+		music.AddComponent<Volume>();
+		Engine.RegisterResource("FondMusic", music);
+		Engine.RegisterResource("Knopka", Pic("Knopka", "knopka", 0, 0, new Rect(-60, -60, 120, 120)).gameObject);
 	}
 
 	static Texture2D Tex(string name) { return new Texture2D { name = name }; }
@@ -42,6 +49,30 @@ public static partial class Scenes
 		t.texture = texture == null ? null : Tex(texture);
 		t.pixelInset = inset;
 		return t;
+	}
+
+	static void Menu()
+	{
+		Pic("Background", null, 0, 0, new Rect(), null, 1, 1);
+		Pic("Background2", null, 0, 0, new Rect(), null, 1, 1).color = new Color(0.5f, 0.5f, 0.5f, 0);
+		Pic("Ayuda", "help_eng", 0, 0, new Rect(), null, 1, 1);
+		GameObject menu = new GameObject("Menu");
+		MenuAction action = menu.AddComponent<MenuAction>();
+		action.slider = new GUIStyle();
+		action.thumb = new GUIStyle();
+		action.buttonStyle = new GUIStyle();
+		action.buttonSmallStyle = new GUIStyle();
+		action.textStyle = new GUIStyle();
+		action.textAudioStyle = new GUIStyle();
+		action.socialNetStyle = new GUIStyle();
+		action.renders = new Texture[] { Tex("render1"), Tex("render2"), Tex("render3") };
+		action.helpEsp = Tex("help_esp");
+		action.textElements = Text("Credits", 0.5f, -0.1f);
+		action.marco = Pic("Marco", "marco", 0, 0, new Rect(), null, 1, 1);
+		action.twitter = Pic("Twitter", "twitter", 1, 0, new Rect(-100, 10, 90, 90));
+		action.gamecenter = Pic("GameCenter", "gamecenter", 1, 0, new Rect(-200, 10, 90, 90));
+		action.loading = Text("LoadingLabel", 0.5f, 0.1f, null, "Loading...");
+		menu.AddComponent<MenuManager>();
 	}
 
 	static void Loader()

@@ -1,6 +1,5 @@
 // Stand-in for iTween, the third-party tween script: MoveTo, ScaleTo, CameraFadeAdd and
-// CameraFadeFrom, each really moving, scaling or fading over its time (linear easing). A new tween
-// of the same kind on an object replaces the running one.
+// CameraFadeFrom, each really moving, scaling or fading over its time (linear easing).
 using System;
 using System.Collections;
 
@@ -48,11 +47,6 @@ namespace UnityEngine
 
 		static void Add(GameObject target, string kind, Vector3 from, Vector3 to, float time)
 		{
-			foreach (Component c in target.components.ToArray())
-			{
-				iTween old = c as iTween;
-				if (old != null && old.kind == kind) { old.enabled = false; Destroy(old); }
-			}
 			iTween tween = target.AddComponent<iTween>();
 			tween.kind = kind;
 			tween.from = from;

@@ -12,13 +12,14 @@ public class TestGame : Game
 {
 	public static readonly List<string> Log = new List<string>();
 
-	public TestGame(int width = 960, int height = 640) : base(Prepare(width), height) { }
+	/// <summary>A fresh game; keepPrefs restarts it with the settings the last one saved.</summary>
+	public TestGame(int width = 960, int height = 640, bool keepPrefs = false) : base(Prepare(width, keepPrefs), height) { }
 
-	static int Prepare(int width)
+	static int Prepare(int width, bool keepPrefs)
 	{
 		Engine.Output = Log.Add;
 		Log.Clear();
-		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N")));
+		if (!keepPrefs) Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), "kart-test-" + Guid.NewGuid().ToString("N")));
 		GlobalVars.language = "english";
 		GlobalVars.gameMode = 1;
 		GlobalVars.gameDifficulty = 3;
