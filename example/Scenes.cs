@@ -10,8 +10,9 @@ public static partial class Scenes
 		Engine.Build(Prefabs);
 		Engine.RegisterScene("loader", Loader);
 		Engine.RegisterScene("menu", Menu);
-		Engine.RegisterScene("ruleta", () => { });
-		Engine.RegisterScene("tracks", () => { });
+		Engine.RegisterScene("ruleta", Ruleta);
+		Engine.RegisterScene("tracks", Tracks);
+		for (int i = 1; i <= 6; i++) Engine.RegisterScene("track" + i, () => { });
 	}
 
 	static void Prefabs()
@@ -73,6 +74,51 @@ public static partial class Scenes
 		action.gamecenter = Pic("GameCenter", "gamecenter", 1, 0, new Rect(-200, 10, 90, 90));
 		action.loading = Text("LoadingLabel", 0.5f, 0.1f, null, "Loading...");
 		menu.AddComponent<MenuManager>();
+	}
+
+	static readonly string[] Cars = { "Micro", "Tamalera", "Mustang", "Vocho", "Smart", "Jeep" };
+
+	static void Ruleta()
+	{
+		GameObject wheel = Obj("Ruleta", null, 0, 0, 10);
+		Ruleta ruleta = wheel.AddComponent<Ruleta>();
+		Transform[] cars = new Transform[6];
+		for (int i = 0; i < 6; i++)
+		{
+			float angle = i * 60 * Mathf.Deg2Rad;
+			cars[i] = Obj(Cars[i], wheel.transform, 5 * (float)Math.Sin(angle), -5 * (float)Math.Cos(angle)).transform;
+			cars[i].gameObject.AddComponent<MeshRenderer>();
+		}
+		wheel.transform.eulerAngles = new Vector3(0, 0, 120);
+		ruleta.micro = cars[0]; ruleta.tamalera = cars[1]; ruleta.mustang = cars[2];
+		ruleta.vocho = cars[3]; ruleta.smart = cars[4]; ruleta.jeep = cars[5];
+		ruleta.title = Text("Title", 0.5f, 0.95f);
+		ruleta.infoText = Text("Info", 0.5f, 0.1f);
+		ruleta.back = Pic("Back", "back", 0, 0, new Rect(10, 10, 100, 60));
+		ruleta.next = Pic("Next", "next", 1, 0, new Rect(-110, 10, 100, 60));
+		Pic("speed", null, 0, 0.5f, new Rect(10, -100, 200, 200));
+		ruleta.speedMicroEng = Tex("speed_micro_eng"); ruleta.speedMicroEsp = Tex("speed_micro_esp");
+		ruleta.speedTameleraEng = Tex("speed_tamalera_eng"); ruleta.speedTameleraEsp = Tex("speed_tamalera_esp");
+		ruleta.speedMustangEng = Tex("speed_mustang_eng"); ruleta.speedMustangEsp = Tex("speed_mustang_esp");
+		ruleta.speedVochoEng = Tex("speed_vocho_eng"); ruleta.speedVochoEsp = Tex("speed_vocho_esp");
+		ruleta.speedSmartEng = Tex("speed_smart_eng"); ruleta.speedSmartEsp = Tex("speed_smart_esp");
+		ruleta.speedJeepEng = Tex("speed_jeep_eng"); ruleta.speedJeepEsp = Tex("speed_jeep_esp");
+	}
+
+	static void Tracks()
+	{
+		TrackSelection selection = new GameObject("TrackSelection").AddComponent<TrackSelection>();
+		GUITexture[] tracks = new GUITexture[6];
+		for (int i = 0; i < 6; i++)
+			tracks[i] = Pic("track" + (i + 1), i == 0 ? "track1" : "locked", 0.1f + 0.3f * (i % 3), i < 3 ? 0.5f : 0.15f, new Rect(), null, 0.2f, 0.3f);
+		selection.track1 = tracks[0]; selection.track2 = tracks[1]; selection.track3 = tracks[2];
+		selection.track4 = tracks[3]; selection.track5 = tracks[4]; selection.track6 = tracks[5];
+		selection.trkTx2 = Tex("track2"); selection.trkTx3 = Tex("track3"); selection.trkTx4 = Tex("track4");
+		selection.trkTx5 = Tex("track5"); selection.trkTx6 = Tex("track6");
+		selection.back = Pic("Back", "back", 0, 0, new Rect(10, 10, 100, 60));
+		selection.next = Pic("Next", "next", 1, 0, new Rect(-110, 10, 100, 60));
+		selection.title = Text("Title", 0.5f, 0.95f);
+		selection.info = Text("Info", 0.5f, 0.08f);
 	}
 
 	static void Loader()

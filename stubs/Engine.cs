@@ -111,7 +111,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "Update");
 			foreach (Routine r in routines.ToArray())
 			{
-				if (!Runs(r.owner)) continue;
+				if (r.body == null || !Runs(r.owner)) continue;
 				if (r.until >= 0 ? time >= r.until - 1e-4 : frameCount >= r.frame) Step(r);
 			}
 			routines.RemoveAll(r => r.body == null || r.owner.destroyed);

@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-		public static bool GetMouseButton(int button) { return button == 0 && (mouseHeld || mouseDown); }
+		public static bool GetMouseButton(int button) { return button == 0 && (mouseHeld || mouseDown) && !mouseUp; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key.ToString()); }
 		public static bool GetKey(string name) { return keysHeld.Contains(name) || keysDown.Contains(name); }
 		public static int touchCount { get { return touches.Count; } }
