@@ -12,7 +12,7 @@ public static partial class Scenes
 		Engine.RegisterScene("menu", Menu);
 		Engine.RegisterScene("ruleta", Ruleta);
 		Engine.RegisterScene("tracks", Tracks);
-		for (int i = 1; i <= 6; i++) Engine.RegisterScene("track" + i, () => { });
+		for (int i = 1; i <= 6; i++) Engine.RegisterScene("track" + i, Track);
 	}
 
 	static void Prefabs()
@@ -22,6 +22,7 @@ public static partial class Scenes
 		music.AddComponent<Volume>();
 		Engine.RegisterResource("FondMusic", music);
 		Engine.RegisterResource("Knopka", Pic("Knopka", "knopka", 0, 0, new Rect(-60, -60, 120, 120)).gameObject);
+		RacePrefabs();
 	}
 
 	static Texture2D Tex(string name) { return new Texture2D { name = name }; }

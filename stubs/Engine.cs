@@ -52,7 +52,6 @@ namespace UnityEngine
 		public static T RegisterResource<T>(string path, T asset) where T : Object
 		{
 			if (asset is GameObject) Asset((GameObject)(Object)asset);
-			asset.name = path.Substring(path.LastIndexOf('/') + 1);
 			resources[path] = asset;
 			return asset;
 		}

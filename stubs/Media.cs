@@ -44,6 +44,13 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class ParticleRenderer : Renderer { }
 
+	/// <summary>The legacy particle animator: with autodestruct its object goes once its particles are gone (here after a second).</summary>
+	public class ParticleAnimator : MonoBehaviour
+	{
+		public bool autodestruct;
+		public void Start() { if (autodestruct) Destroy(gameObject, 1); }
+	}
+
 	public class Mesh : Object
 	{
 		public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];

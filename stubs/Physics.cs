@@ -124,7 +124,10 @@ namespace UnityEngine
 		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 		static Dictionary<Collider, Vector3[]> previous = new Dictionary<Collider, Vector3[]>();
 
-		internal static void Reset() { ignored.Clear(); touching.Clear(); previous.Clear(); }
+		static Collider[] cache;
+		static int cacheFrame = -1;
+
+		internal static void Reset() { ignored.Clear(); touching.Clear(); previous.Clear(); cacheFrame = -1; }
 
 		public static void IgnoreCollision(Collider a, Collider b)
 		{
@@ -132,9 +135,15 @@ namespace UnityEngine
 			ignored.Add(new KeyValuePair<Collider, Collider>(b, a));
 		}
 
-		static IEnumerable<Collider> Colliders()
+		/// <summary>The live colliders with their bounds, measured once a frame and again after the bodies move.</summary>
+		static Collider[] Colliders()
 		{
-			return Engine.Live().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed && c.Bounds());
+			if (cacheFrame != Engine.frameCount)
+			{
+				cache = Engine.Live().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed && c.Bounds()).ToArray();
+				cacheFrame = Engine.frameCount;
+			}
+			return cache;
 		}
 
 		/// <summary>The nearest non-trigger collider the ray meets, not one that holds the ray's origin.</summary>
@@ -146,7 +155,7 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in Colliders())
 			{
-				if (c.isTrigger || Inside(origin, c.min, c.max)) continue;
+				if (c.destroyed || c.isTrigger || Inside(origin, c.min, c.max)) continue;
 				float near = 0, far = best;
 				int axis = -1;
 				bool miss = false;
@@ -177,7 +186,8 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody body in Engine.Live().SelectMany(g => g.components).OfType<Rigidbody>().ToArray())
 				Move(body, dt);
-			Collider[] all = Colliders().ToArray();
+			cacheFrame = -1;
+			Collider[] all = Colliders();
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			Dictionary<Collider, Rigidbody> bodies = all.ToDictionary(c => c, c => c.attachedRigidbody);
 			Dictionary<Collider, Vector3[]> swept = new Dictionary<Collider, Vector3[]>();

@@ -1,0 +1,203 @@
+// The race scenes track1..track6 and the prefabs a race instantiates: HUD, PAD, avatars, hints,
+// the player's and the computer's cars, nitro flames and wheel effects.
+using System;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	/// <summary>The road is a circle of this radius through the start line at the origin, driven clockwise.</summary>
+	public const float Radius = 80;
+
+	static readonly int[] MaxSpeeds = { 70, 75, 90, 75, 70, 80 };
+
+	/// <summary>A point of the loop at angle degrees from the start line, and the road's heading there.</summary>
+	public static Vector3 OnLoop(float degrees, float height = 1.15f)
+	{
+		float a = degrees * Mathf.Deg2Rad;
+		return new Vector3(Radius - Radius * (float)Math.Cos(a), height, Radius * (float)Math.Sin(a));
+	}
+
+	static Quaternion Heading(float degrees)
+	{
+		float a = degrees * Mathf.Deg2Rad;
+		return Quaternion.LookRotation(new Vector3((float)Math.Sin(a), 0, (float)Math.Cos(a)));
+	}
+
+	static void RacePrefabs()
+	{
+		GameObject hud = new GameObject("HUD");
+		hud.tag = "HUD";
+		HUDManager manager = hud.AddComponent<HUDManager>();
+		manager.currentLap = Text("CurrentLap", 0.05f, 0.95f, hud.transform);
+		manager.timeCount = Text("TimeCount", 0.45f, 0.95f, hud.transform);
+		Text("LastLapTimeCount", 0.45f, 0.88f, hud.transform);
+		manager.currentPos = Text("CurrentPos", 0.05f, 0.88f, hud.transform);
+		manager.bullets = Text("Bullets", 0.9f, 0.75f, hud.transform);
+		manager.weapon = Pic("Weapon", null, 0.9f, 0.8f, new Rect(0, 0, 64, 64), hud.transform);
+		manager.shield = Tex("icon_shield"); manager.grenade = Tex("icon_grenade");
+		manager.rocket = Tex("icon_rocket"); manager.metra = Tex("icon_metra");
+		Engine.RegisterResource("HUD", hud);
+
+		GameObject pad = new GameObject("PAD");
+		pad.tag = "PAD";
+		PADManager padManager = pad.AddComponent<PADManager>();
+		padManager.stop = Obj("Stop", pad.transform);
+		Button("DownControl", "down", 0, 0, new Rect(20, 20, 120, 120), padManager.stop.transform);
+		padManager.joystick = Button("joystick", "joystick", 0, 0, new Rect(20, 20, 200, 200), pad.transform).gameObject;
+		padManager.joystick.AddComponent<JoystickBase>();
+		padManager.battle = Obj("Battle", pad.transform);
+		string[] weapons = { "JoyShield", "JoyMetra", "JoyGrenade", "JoyMisil" };
+		for (int i = 0; i < 4; i++) Button(weapons[i], weapons[i].ToLower(), 1, 0, new Rect(-120, 20 + 110 * i, 100, 100), padManager.battle.transform);
+		Button("PauseButton", "pause", 1, 1, new Rect(-90, -90, 80, 80), pad.transform);
+		Engine.RegisterResource("PAD", pad);
+
+		GameObject avatars = new GameObject("Avatars");
+		for (int i = 1; i <= 4; i++)
+			Obj("Oponent" + i, avatars.transform).AddComponent<ShowPositions>().pos = new Vector2(10, 10 + 100 * (i - 1));
+		Engine.RegisterResource("Avatars", avatars);
+
+		Engine.RegisterResource("Stop", Pic("Stop", "wrong_way", 0, 0, new Rect(-100, -100, 200, 200)).gameObject);
+		Engine.RegisterResource("Tilt", Pic("Tilt", "hint_tilt", 0, 0, new Rect(-200, -100, 400, 200)).gameObject);
+		Engine.RegisterResource("Touch", Pic("Touch", "hint_touch", 0, 0, new Rect(-200, -100, 400, 200)).gameObject);
+
+		GameObject avaz = Effect("Slip_Avaz"), asfalt = Effect("Slip_Asfalt");
+
+		for (int i = 0; i < 6; i++)
+		{
+			Engine.RegisterResource("PlayerCars/" + Cars[i], Car(Cars[i], MaxSpeeds[i], true, avaz, asfalt));
+			Engine.RegisterResource("ComputerCars/" + Cars[i], Car(Cars[i], MaxSpeeds[i], false, avaz, asfalt));
+			GameObject nitro = new GameObject("Nitro");
+			nitro.AddComponent<ShowNitroFire>().isNitro = true;
+			Obj("LeftFire", nitro.transform, -0.5f, 0, -2).AddComponent<ParticleRenderer>();
+			Obj("RightFire", nitro.transform, 0.5f, 0, -2).AddComponent<ParticleRenderer>();
+			Engine.RegisterResource("Nitros/" + Cars[i], nitro);
+		}
+	}
+
+	static GameObject Effect(string name)
+	{
+		GameObject effect = Obj(name);
+		effect.AddComponent<ParticleRenderer>();
+		effect.AddComponent<ParticleAnimator>().autodestruct = true;
+		return Engine.RegisterResource(name, effect);
+	}
+
+	static GUITexture Button(string name, string texture, float x, float y, Rect inset, Transform parent)
+	{
+		GUITexture button = Pic(name, texture, x, y, inset, parent);
+		button.gameObject.AddComponent<ScreenRes>();
+		return button;
+	}
+
+	static GameObject Car(string name, int maxSpeed, bool player, GameObject slipAvaz, GameObject slipAsfalt)
+	{
+		GameObject car = new GameObject(name);
+		car.tag = player ? "PlayerCar" : "ComputerCar";
+		car.AddComponent<Rigidbody>().mass = 50;
+		car.AddComponent<AudioSource>();
+		BoxCollider body = car.AddComponent<BoxCollider>();
+		body.center = new Vector3(0, 0.2f, 0);
+		body.size = new Vector3(1.8f, 1, 3.6f);
+		CarProps props = car.AddComponent<CarProps>();
+		AudioController sounds = car.AddComponent<AudioController>();
+		foreach (string clip in new[] { "skid", "claxon", "gun", "grenade", "projectile", "explosion" })
+			typeof(AudioController).GetField(clip + "Sound").SetValue(sounds, new AudioClip { name = clip });
+		if (player) car.AddComponent<PlayerScript>(); else car.AddComponent<OponentScript>();
+
+		props.carName = name;
+		props.maxSpeed = maxSpeed;
+		props.GearRatio = new float[] { 10, 7, 5, 3.5f };
+		props.startEngine = new AudioClip { name = "start_engine" };
+		props.engine = new AudioClip { name = "engine" };
+		props.carCrash = new AudioClip { name = "car_crash" };
+		props.carHit = new AudioClip { name = "car_hit" };
+		props.centerOfMass = Obj("CenterOfMass", car.transform, 0, -0.3f).transform;
+		props.korpus = Obj("Korpus", car.transform);
+		props.korpus.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material { name = "body" }, new Material { name = "lights" } };
+		props.shadow = Obj("Shadow", car.transform, 0, -1.1f);
+		props.gun = Obj("Gun", car.transform, 0, 0.9f, 0.5f);
+		props.character = Obj("Character", car.transform, 0, 0.8f);
+		props.character.AddComponent<Animation>().clips = new[] { "happy", "sad", "reverse" };
+		props.colider = Obj("Colider", car.transform);
+		for (int i = 1; i <= 2; i++)
+		{
+			BoxCollider hitBox = Obj("Collider" + i, props.colider.transform, 0, 0.2f, i == 1 ? 0.8f : -0.8f).AddComponent<BoxCollider>();
+			hitBox.size = new Vector3(1.8f, 1, 2);
+		}
+		Transform wheels = Obj("Wheels", car.transform).transform;
+		string[] names = { "FL", "FR", "BL", "BR" };
+		WheelCollider[] colliders = new WheelCollider[4];
+		for (int i = 0; i < 4; i++)
+		{
+			float x = i % 2 == 0 ? -0.9f : 0.9f, z = i < 2 ? 1.3f : -1.3f;
+			colliders[i] = Obj("Wheel" + names[i], props.colider.transform, x, -0.65f, z).AddComponent<WheelCollider>();
+			colliders[i].radius = 0.4f;
+			colliders[i].suspensionDistance = 0.2f;
+			GameObject wheel = Obj(names[i], wheels, x, -0.65f, z);
+			wheel.AddComponent<MeshRenderer>();
+			WheelAlignment_Script alignment = wheel.AddComponent<WheelAlignment_Script>();
+			alignment.CorrespondingCollider = colliders[i];
+			alignment.isFrontWheel = i < 2;
+			alignment.SlipPrefab_Avaz = slipAvaz;
+			alignment.SlipPrefab_Asfalt = slipAsfalt;
+			if (i < 2)
+			{
+				alignment.skidMarkPrefab = Obj("SkidMark", wheel.transform);
+				SkidMarks marks = alignment.skidMarkPrefab.AddComponent<SkidMarks>();
+				marks.CorrespondingCollider = colliders[i];
+				marks.skidMarkPrefab = Obj("Mark", alignment.skidMarkPrefab.transform);
+				marks.skidMarkPrefab.AddComponent<MeshRenderer>();
+			}
+		}
+		props.FrontLeftWheel = colliders[0]; props.FrontRightWheel = colliders[1];
+		props.BackLeftWheel = colliders[2]; props.BackRightWheel = colliders[3];
+		return car;
+	}
+
+	static void Track()
+	{
+		CountDown countDown = new GameObject("CountDown").AddComponent<CountDown>();
+		countDown.countMax = 3;
+		countDown.wrongWayIcon = Tex("wrong_way");
+		countDown.jeepAvatar = Tex("avatar_jeep"); countDown.microAvatar = Tex("avatar_micro");
+		countDown.mustangAvatar = Tex("avatar_mustang"); countDown.smartAvatar = Tex("avatar_smart");
+		countDown.tamaleraAvatar = Tex("avatar_tamalera"); countDown.vochoAvatar = Tex("avatar_vocho");
+		Text("StartTime", 0.5f, 0.6f).fontSize = 80;
+
+		// Fifteen waypoints 22.5 degrees apart; the container itself is the first.
+		GameObject waypoints = new GameObject("Waypoints");
+		waypoints.AddComponent<DrawWaypointGizmos_Script>();
+		for (int i = 1; i <= 15; i++)
+		{
+			Transform point = i == 1 ? waypoints.transform : Obj("Waypoint" + i, waypoints.transform).transform;
+			point.position = OnLoop(22.5f * i);
+			point.rotation = Heading(22.5f * i);
+		}
+		countDown.waypointContainer = waypoints;
+
+		Solid("pista", new Vector3(Radius, -0.5f, 0), new Vector3(4 * Radius, 1, 4 * Radius), false);
+		Solid("valod", OnLoop(-8, 3), new Vector3(40, 6, 1), true);
+		Solid("Accelerator", OnLoop(90, 3), new Vector3(2, 6, 20), true);
+		Solid("Desaccelerator", OnLoop(270, 3), new Vector3(2, 6, 20), true);
+		for (int i = 1; i < 12; i++)
+		{
+			Vector3 p = OnLoop(30 * i, 1) - new Vector3(Radius, 0, 0);
+			Solid("Barrier", new Vector3(Radius, 1, 0) + p * (Radius + 14) / Radius, new Vector3(4, 2, 4), false).tag = "pat";
+		}
+
+		GameObject camera = Obj("Main Camera", null, 0, 5, -10);
+		camera.AddComponent<AudioSource>().clip = new AudioClip { name = "race_music" };
+		camera.AddComponent<SmoothFollow>();
+		new GameObject("Skidmarks").AddComponent<Skidmarks>();
+	}
+
+	static GameObject Solid(string name, Vector3 position, Vector3 size, bool trigger)
+	{
+		GameObject g = Obj(name, null, position.x, position.y, position.z);
+		BoxCollider box = g.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = trigger;
+		if (!trigger) g.AddComponent<MeshRenderer>();
+		return g;
+	}
+}
