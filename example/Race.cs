@@ -60,6 +60,30 @@ public static partial class Scenes
 		Engine.RegisterResource("Tilt", Pic("Tilt", "hint_tilt", 0, 0, new Rect(-200, -100, 400, 200)).gameObject);
 		Engine.RegisterResource("Touch", Pic("Touch", "hint_touch", 0, 0, new Rect(-200, -100, 400, 200)).gameObject);
 
+		GameObject finish = new GameObject("Finish");
+		FinishManager results = finish.AddComponent<FinishManager>();
+		results.complete = Text("Complete", 0, 0.35f, finish.transform);
+		results.result = Text("Result", 0, 0.25f, finish.transform);
+		results.finished = Text("Finished", 0, 0.15f, finish.transform);
+		results.lap1 = Text("Lap1", 0, 0.05f, finish.transform);
+		results.lap2 = Text("Lap2", 0, -0.03f, finish.transform);
+		results.lap3 = Text("Lap3", 0, -0.11f, finish.transform);
+		results.total = Text("Total", 0, -0.19f, finish.transform);
+		results.touch = Text("Touch", 0, -0.4f, finish.transform);
+		results.nextTrack = Text("NextTrack", 0, -0.3f, finish.transform);
+		Engine.RegisterResource("Finish", finish);
+
+		GameObject pause = new GameObject("Pausa");
+		PausaManager menu = pause.AddComponent<PausaManager>();
+		menu.karmirKnopka = Tex("button_pressed");
+		menu.resume = Pic("Resume", "button", 0, 0.15f, new Rect(-150, -40, 300, 80), pause.transform);
+		menu.resumeTitle = Text("ResumeTitle", 0, 0.15f, pause.transform);
+		menu.restart = Pic("Restart", "button", 0, 0, new Rect(-150, -40, 300, 80), pause.transform);
+		menu.restartTitle = Text("RestartTitle", 0, 0, pause.transform);
+		menu.menu = Pic("Menu", "button", 0, -0.15f, new Rect(-150, -40, 300, 80), pause.transform);
+		menu.menuTitle = Text("MenuTitle", 0, -0.15f, pause.transform);
+		Engine.RegisterResource("Pausa", pause);
+
 		GameObject avaz = Effect("Slip_Avaz"), asfalt = Effect("Slip_Asfalt");
 
 		for (int i = 0; i < 6; i++)

@@ -7,17 +7,18 @@ using Xunit;
 public class RaceTests
 {
 	/// <summary>A race on track1 with the settings given, started the way the track selection starts it.</summary>
-	public static TestGame Race(int control = 0, int mode = 1, int difficulty = 2, string car = "Mustang", bool keepPrefs = false)
+	public static TestGame Race(int control = 0, int mode = 1, int difficulty = 2, string car = "Mustang", bool keepPrefs = false, string track = "track1", string language = "english")
 	{
 		TestGame game = new TestGame(keepPrefs: keepPrefs);
 		GlobalVars.accelerometer = control;
 		GlobalVars.gameMode = mode;
 		GlobalVars.gameDifficulty = difficulty;
 		GlobalVars.playerCarName = car;
-		GlobalVars.track = "track1";
+		GlobalVars.track = track;
+		GlobalVars.language = language;
 		Engine.LoadLevel("loader");
 		game.Frame();
-		Assert.Equal("track1", Application.loadedLevelName);
+		Assert.Equal(track, Application.loadedLevelName);
 		game.Frame();
 		game.Frame();
 		return game;
