@@ -84,6 +84,7 @@ public static partial class Scenes
 		menu.menuTitle = Text("MenuTitle", 0, -0.15f, pause.transform);
 		Engine.RegisterResource("Pausa", pause);
 
+		BattlePrefabs();
 		GameObject avaz = Effect("Slip_Avaz"), asfalt = Effect("Slip_Asfalt");
 
 		for (int i = 0; i < 6; i++)
@@ -96,6 +97,71 @@ public static partial class Scenes
 			Obj("RightFire", nitro.transform, 0.5f, 0, -2).AddComponent<ParticleRenderer>();
 			Engine.RegisterResource("Nitros/" + Cars[i], nitro);
 		}
+	}
+
+	static void BattlePrefabs()
+	{
+		GameObject explosion = new GameObject("Explosion");
+		explosion.AddComponent<MakeExplosion>().isExplosion = true;
+		Obj("Fire", explosion.transform).AddComponent<ParticleRenderer>();
+		Engine.RegisterResource("Explosion", explosion);
+
+		GameObject pulimot = new GameObject("Pulimot");
+		LookTarget look = pulimot.AddComponent<LookTarget>();
+		look.stvol = Obj("Stvol", pulimot.transform, 0, 0, 1).transform;
+		look.rocket = Shot("Rocket", 1, false).rigidbody;
+		look.rocket.gameObject.AddComponent<RocketHit>();
+		look.grenadePrefab = Shot("Grenade", 5, true).rigidbody;
+		GrenadeScript grenade = look.grenadePrefab.gameObject.AddComponent<GrenadeScript>();
+		grenade.lifeTime = 1;
+		grenade.currentDetonator = explosion;
+		look.projectile = Shot("Projectile", 1, false);
+		look.projectile.AddComponent<ProjectileHit>();
+		Engine.RegisterResource("Pulimot", pulimot);
+
+		GameObject shield = new GameObject("Shield");
+		shield.AddComponent<MeshRenderer>();
+		bt scroll = shield.AddComponent<bt>();
+		scroll.iSpeed = 1;
+		scroll.lTime = 4;
+		Engine.RegisterResource("Shield", shield);
+		GameObject pinata = new GameObject("Pinata");
+		pinata.AddComponent<MeshRenderer>();
+		Engine.RegisterResource("Pinata", pinata);
+
+		for (int i = 1; i <= 6; i++)
+		{
+			GameObject crates = new GameObject("track" + i + "_Crates");
+			crates.AddComponent<AudioSource>().clip = new AudioClip { name = "pickup" };
+			foreach (float angle in new[] { 45f, 200f })
+			{
+				Transform group = Obj("Group", crates.transform).transform;
+				for (int j = 0; j < 4; j++)
+				{
+					Vector3 p = OnLoop(angle, 1) + (OnLoop(angle, 1) - new Vector3(Radius, 1, 0)).normalized * (4 * j - 6);
+					GameObject crate = Obj("Crate", group, p.x, p.y, p.z);
+					crate.AddComponent<MeshRenderer>();
+					BoxCollider box = crate.AddComponent<BoxCollider>();
+					box.size = new Vector3(2, 2, 2);
+					box.isTrigger = true;
+					crate.AddComponent<PickUpCrate>();
+				}
+			}
+			Engine.RegisterResource("Crates/" + crates.name, crates);
+		}
+	}
+
+	static GameObject Shot(string name, float mass, bool gravity)
+	{
+		GameObject shot = new GameObject(name);
+		Rigidbody body = shot.AddComponent<Rigidbody>();
+		body.mass = mass;
+		body.useGravity = gravity;
+		SphereCollider sphere = shot.AddComponent<SphereCollider>();
+		sphere.radius = 0.3f;
+		sphere.isTrigger = true;
+		shot.AddComponent<MeshRenderer>();
+		return shot;
 	}
 
 	static GameObject Effect(string name)
@@ -213,6 +279,13 @@ public static partial class Scenes
 		camera.AddComponent<AudioSource>().clip = new AudioClip { name = "race_music" };
 		camera.AddComponent<SmoothFollow>();
 		new GameObject("Skidmarks").AddComponent<Skidmarks>();
+		GameObject pinatas = new GameObject("PinataManager");
+		pinatas.AddComponent<PinataManager>();
+		foreach (float angle in new[] { 60f, 180f, 300f })
+		{
+			Vector3 p = new Vector3(Radius, 0, 0) + (OnLoop(angle, 0) - new Vector3(Radius, 0, 0)) * 0.7f;
+			Obj("Stand", pinatas.transform, p.x, 3, p.z);
+		}
 	}
 
 	static GameObject Solid(string name, Vector3 position, Vector3 size, bool trigger)

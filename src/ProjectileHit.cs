@@ -108,7 +108,7 @@ public class ProjectileHit : MonoBehaviour {
 	}
 	
 	public void SetWaypoint(int waypoint) {
-		currentWaypoint = waypoint;
+		currentWaypoint = currentGlobalWaypoint = waypoint;
 	}
 	
 	public void SetShooterCar(Transform car) {

@@ -271,10 +271,11 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Error(e.InnerException); return null; }
 		}
 
+		/// <summary>Calls the method of that name on every script of an active object; one that returns IEnumerator runs as a coroutine.</summary>
 		internal static void SendMessage(GameObject g, string name, object value, bool hasValue, bool requireReceiver = true)
 		{
 			bool received = false;
-			foreach (Component c in g.components.ToArray())
+			foreach (Component c in g.activeInHierarchy ? g.components.ToArray() : new Component[0])
 			{
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b == null || b.destroyed) continue;

@@ -28,6 +28,9 @@ public class TestGame : Game
 		GlobalVars.track = string.Empty;
 		GlobalVars.musicVolume = GlobalVars.effectsVolume = 1;
 		BannerSysVars.initBanner = BannerSysVars.loadedBanner = false;
+		GlobalVars.isClaxon = GlobalVars.playerCarHitted = GlobalVars.playerShield = GlobalVars.wrongWay = false;
+		GlobalVars.hitTarget = null;
+		GlobalVars.nearestEnemy = string.Empty;
 		UnityEngine.Random.seed = 1;
 		return width;
 	}
