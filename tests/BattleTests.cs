@@ -141,6 +141,8 @@ public class BattleTests
 			GameObject.Find("ComputerCar1").transform.position = GameObject.Find("ComputerCar2").transform.position = Player.transform.position - Player.transform.forward * 50;
 			if (i == 10) game.Click(X, Misil);
 			RaceTests.Drive(game, 1 / 30f, ref target);
+			if (i == 11) // the projectile sets off from the shooter's waypoint, not the first one
+				Assert.InRange(RaceTests.Field<int>(GameObject.Find("Projectile(Clone)").GetComponent<ProjectileHit>(), "currentWaypoint"), 1, 30);
 			lifted = RaceTests.Field<bool>(hit, "isSpeedToZero") && other.rigidbody.velocity.y > 0;
 		}
 		Assert.True(lifted);
