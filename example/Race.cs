@@ -28,11 +28,11 @@ public static partial class Scenes
 		GameObject hud = new GameObject("HUD");
 		hud.tag = "HUD";
 		HUDManager manager = hud.AddComponent<HUDManager>();
-		manager.currentLap = Text("CurrentLap", 0.05f, 0.95f, hud.transform);
-		manager.timeCount = Text("TimeCount", 0.45f, 0.95f, hud.transform);
-		Text("LastLapTimeCount", 0.45f, 0.88f, hud.transform);
-		manager.currentPos = Text("CurrentPos", 0.05f, 0.88f, hud.transform);
-		manager.bullets = Text("Bullets", 0.9f, 0.75f, hud.transform);
+		manager.currentLap = Tinted(Text("CurrentLap", 0.05f, 0.95f, hud.transform));
+		manager.timeCount = Tinted(Text("TimeCount", 0.45f, 0.95f, hud.transform));
+		Tinted(Text("LastLapTimeCount", 0.45f, 0.88f, hud.transform));
+		manager.currentPos = Tinted(Text("CurrentPos", 0.05f, 0.88f, hud.transform));
+		manager.bullets = Tinted(Text("Bullets", 0.9f, 0.75f, hud.transform));
 		manager.weapon = Pic("Weapon", null, 0.9f, 0.8f, new Rect(0, 0, 64, 64), hud.transform);
 		manager.shield = Tex("icon_shield"); manager.grenade = Tex("icon_grenade");
 		manager.rocket = Tex("icon_rocket"); manager.metra = Tex("icon_metra");
@@ -279,6 +279,12 @@ public static partial class Scenes
 		camera.AddComponent<AudioSource>().clip = new AudioClip { name = "race_music" };
 		camera.AddComponent<SmoothFollow>();
 		new GameObject("Skidmarks").AddComponent<Skidmarks>();
+		Text("FPS", 0.02f, 0.05f).gameObject.AddComponent<FramesPerSecond>();
+		GameObject water = Obj("Water", null, Radius, -0.4f, 0);
+		water.AddComponent<MeshRenderer>();
+		TextureAnim scroll = water.AddComponent<TextureAnim>();
+		scroll.iSpeed = 0.1f;
+		scroll.dir = 1;
 		GameObject pinatas = new GameObject("PinataManager");
 		pinatas.AddComponent<PinataManager>();
 		foreach (float angle in new[] { 60f, 180f, 300f })

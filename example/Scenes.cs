@@ -22,6 +22,7 @@ public static partial class Scenes
 		music.AddComponent<Volume>();
 		Engine.RegisterResource("FondMusic", music);
 		Engine.RegisterResource("Knopka", Pic("Knopka", "knopka", 0, 0, new Rect(-60, -60, 120, 120)).gameObject);
+		Banner();
 		RacePrefabs();
 	}
 
@@ -57,7 +58,7 @@ public static partial class Scenes
 	{
 		Pic("Background", null, 0, 0, new Rect(), null, 1, 1);
 		Pic("Background2", null, 0, 0, new Rect(), null, 1, 1).color = new Color(0.5f, 0.5f, 0.5f, 0);
-		Pic("Ayuda", "help_eng", 0, 0, new Rect(), null, 1, 1);
+		Pic("Ayuda", "help_eng", 0, 0, new Rect(), null, 1, 1).enabled = false;
 		GameObject menu = new GameObject("Menu");
 		MenuAction action = menu.AddComponent<MenuAction>();
 		action.slider = new GUIStyle();
@@ -69,12 +70,44 @@ public static partial class Scenes
 		action.socialNetStyle = new GUIStyle();
 		action.renders = new Texture[] { Tex("render1"), Tex("render2"), Tex("render3") };
 		action.helpEsp = Tex("help_esp");
-		action.textElements = Text("Credits", 0.5f, -0.1f);
+		action.textElements = Tinted(Text("Credits", 0.5f, -0.1f));
 		action.marco = Pic("Marco", "marco", 0, 0, new Rect(), null, 1, 1);
 		action.twitter = Pic("Twitter", "twitter", 1, 0, new Rect(-100, 10, 90, 90));
+		action.twitter.gameObject.AddComponent<ScreenRes>();
 		action.gamecenter = Pic("GameCenter", "gamecenter", 1, 0, new Rect(-200, 10, 90, 90));
+		action.gamecenter.gameObject.AddComponent<ScreenRes>();
 		action.loading = Text("LoadingLabel", 0.5f, 0.1f, null, "Loading...");
 		menu.AddComponent<MenuManager>();
+		menu.AddComponent<BannerLoader>().banner = (GameObject)Resources.Load("Banner");
+	}
+
+	/// <summary>Adds FontColor, which picks the font for the screen width and tints the text.</summary>
+	static GUIText Tinted(GUIText text)
+	{
+		FontColor color = text.gameObject.AddComponent<FontColor>();
+		color.fontColor = new Color(1, 0.4f, 0);
+		color.fontSmall = new Font { name = "font_small" };
+		color.fontiPad3 = new Font { name = "font_large" };
+		return text;
+	}
+
+	static void Banner()
+	{
+		// 600 x 400 pixels centred on the object, at scale 1 so that the buttons keep their places.
+		GameObject banner = new GameObject("Banner");
+		banner.AddComponent<GUITexture>().pixelInset = new Rect(-300, -200, 600 - Screen.width, 400 - Screen.height);
+		BannerManager manager = banner.AddComponent<BannerManager>();
+		manager.close = Pic("Close", "close", 0.26f, 0.22f, new Rect(-25, -25, 50, 50), banner.transform);
+		manager.download = Pic("Download", "download", -0.15f, -0.2f, new Rect(-80, -25, 160, 50), banner.transform);
+		manager.free = Pic("Free", "free", 0, -0.2f, new Rect(-80, -25, 160, 50), banner.transform);
+		manager.info = Pic("Info", "info", 0.15f, -0.2f, new Rect(-80, -25, 160, 50), banner.transform);
+		manager.sclose = Tex("close_pressed"); manager.sdownload = Tex("download_pressed");
+		manager.sfree = Tex("free_pressed"); manager.sinfo = Tex("info_pressed");
+		BannerService service = banner.AddComponent<BannerService>();
+		service.downloadURL = "http://example.com/kart/full";
+		service.freeURL = "http://example.com/kart/free";
+		service.infoURL = "http://example.com/kart/info";
+		Engine.RegisterResource("Banner", banner);
 	}
 
 	static readonly string[] Cars = { "Micro", "Tamalera", "Mustang", "Vocho", "Smart", "Jeep" };

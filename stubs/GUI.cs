@@ -32,14 +32,14 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static List<GUIDraw> draws = new List<GUIDraw>();
-		static Vector2 pressPoint = new Vector2(-1, -1);
+		static GUIDraw pressed;
 
-		internal static void Reset() { draws = new List<GUIDraw>(); pressPoint = new Vector2(-1, -1); }
+		internal static void Reset() { draws = new List<GUIDraw>(); pressed = null; }
 
 		internal static void BeginPass()
 		{
 			draws = new List<GUIDraw>();
-			if (Input.mouseDown) pressPoint = Mouse;
+			if (Input.mouseDown) pressed = null;
 		}
 
 		internal static void BeginCall() { color = Color.white; }
@@ -53,12 +53,16 @@ namespace UnityEngine
 			return d;
 		}
 
-		/// <summary>True in the frame the mouse is released inside the rect it was pressed in.</summary>
+		/// <summary>True in the frame the mouse is released inside a button that was drawn under it when it was pressed.</summary>
 		public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(Record("button", position, text, null)); }
 		public static bool Button(Rect position, string text) { return Clicked(Record("button", position, text, null)); }
 		public static bool Button(Rect position, Texture image) { return Clicked(Record("button", position, null, image)); }
 
-		static bool Clicked(GUIDraw d) { return Input.mouseUp && d.rect.Contains(Mouse) && d.rect.Contains(pressPoint); }
+		static bool Clicked(GUIDraw d)
+		{
+			if (Input.mouseDown && d.rect.Contains(Mouse)) pressed = d;
+			return Input.mouseUp && pressed != null && d.rect.Contains(Mouse) && d.text == pressed.text && d.texture == pressed.texture;
+		}
 
 		public static void Label(Rect position, string text, GUIStyle style) { Record("label", position, text, null); }
 		public static void DrawTexture(Rect position, Texture image) { Record("texture", position, null, image); }
