@@ -12,6 +12,7 @@ public class FinishTests
 		game.Key("Escape");
 		GlobalVars.timeXLap = new[] { 65.37f, 70.1f, 80.25f };
 		Assert.True(CountDown.finish);
+		Assert.True(GameObject.Find("iTween Camera Fade").guiTexture.color.a > 0.9f);
 		Assert.Null(GameObject.FindWithTag("HUD"));
 		Assert.Null(GameObject.FindWithTag("PAD"));
 		game.Wait(3.1f);
