@@ -203,7 +203,6 @@ namespace UnityEngine
 		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
@@ -248,6 +247,5 @@ namespace UnityEngine
 		static System.Random rng = new System.Random();
 		public static int seed { set { rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 }

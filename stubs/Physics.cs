@@ -119,7 +119,7 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		static HashSet<KeyValuePair<Collider, Collider>> ignored = new HashSet<KeyValuePair<Collider, Collider>>();
 		static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 		static Dictionary<Collider, Vector3[]> previous = new Dictionary<Collider, Vector3[]>();
