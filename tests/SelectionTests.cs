@@ -83,5 +83,6 @@ public class SelectionTests
 		Assert.Equal("ruleta", Application.loadedLevelName);
 		Open("tracks").Run("key Escape");
 		Assert.Equal("ruleta", Application.loadedLevelName);
+		Assert.Contains("Solo en modo de Torneo", Open("tracks", "spanish").ScreenText());
 	}
 }
