@@ -10,11 +10,11 @@ public static partial class Scenes
 
 	static readonly int[] MaxSpeeds = { 70, 75, 90, 75, 70, 80 };
 
-	/// <summary>A point of the loop at angle degrees from the start line, and the road's heading there.</summary>
-	public static Vector3 OnLoop(float degrees, float height = 1.15f)
+	/// <summary>A point at angle degrees from the start line, on the loop or at another distance from its centre.</summary>
+	public static Vector3 OnLoop(float degrees, float height = 1.15f, float radius = Radius)
 	{
 		float a = degrees * Mathf.Deg2Rad;
-		return new Vector3(Radius - Radius * (float)Math.Cos(a), height, Radius * (float)Math.Sin(a));
+		return new Vector3(Radius - radius * (float)Math.Cos(a), height, radius * (float)Math.Sin(a));
 	}
 
 	static Quaternion Heading(float degrees)
@@ -138,7 +138,7 @@ public static partial class Scenes
 				Transform group = Obj("Group", crates.transform).transform;
 				for (int j = 0; j < 4; j++)
 				{
-					Vector3 p = OnLoop(angle, 1) + (OnLoop(angle, 1) - new Vector3(Radius, 1, 0)).normalized * (4 * j - 6);
+					Vector3 p = OnLoop(angle, 1, Radius + 4 * j - 6);
 					GameObject crate = Obj("Crate", group, p.x, p.y, p.z);
 					crate.AddComponent<MeshRenderer>();
 					BoxCollider box = crate.AddComponent<BoxCollider>();
@@ -271,8 +271,7 @@ public static partial class Scenes
 		Solid("Desaccelerator", OnLoop(270, 3), new Vector3(2, 6, 20), true);
 		for (int i = 1; i < 12; i++)
 		{
-			Vector3 p = OnLoop(30 * i, 1) - new Vector3(Radius, 0, 0);
-			Solid("Barrier", new Vector3(Radius, 1, 0) + p * (Radius + 14) / Radius, new Vector3(4, 2, 4), false).tag = "pat";
+			Solid("Barrier", OnLoop(30 * i, 2.175f, Radius + 14), new Vector3(4, 2, 4), false).tag = "pat";
 		}
 
 		GameObject camera = Obj("Main Camera", null, 0, 5, -10);
@@ -289,8 +288,8 @@ public static partial class Scenes
 		pinatas.AddComponent<PinataManager>();
 		foreach (float angle in new[] { 60f, 180f, 300f })
 		{
-			Vector3 p = new Vector3(Radius, 0, 0) + (OnLoop(angle, 0) - new Vector3(Radius, 0, 0)) * 0.7f;
-			Obj("Stand", pinatas.transform, p.x, 3, p.z);
+			Vector3 p = OnLoop(angle, 3, 0.7f * Radius);
+			Obj("Stand", pinatas.transform, p.x, p.y, p.z);
 		}
 	}
 

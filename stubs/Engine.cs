@@ -80,7 +80,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			foreach (GameObject g in objects.ToArray())
-				if (!g.dontDestroy && !IsNull(g) && g.transform.root.gameObject.dontDestroy == false) Kill(g);
+				if (!g.transform.root.gameObject.dontDestroy) Kill(g);
 			objects.RemoveAll(g => g.destroyed);
 			routines.RemoveAll(r => r.owner.destroyed);
 			invokes.RemoveAll(i => i.owner.destroyed);
@@ -90,8 +90,6 @@ namespace UnityEngine
 			Output("[level] " + Application.loadedLevelName);
 			Build(build);
 		}
-
-		static bool IsNull(Object o) { return Object.IsNull(o); }
 
 		/// <summary>One frame of dt seconds of real time: physics, Start, Update, coroutines, invokes, LateUpdate, OnGUI.</summary>
 		public static void Frame(float dt)
@@ -185,7 +183,7 @@ namespace UnityEngine
 
 		internal static void Destroy(Object obj, float t)
 		{
-			if (IsNull(obj)) return;
+			if (Object.IsNull(obj)) return;
 			if (t > 0) timedDestroys.Add(new KeyValuePair<Object, double>(obj, time + t));
 			else destroyQueue.Add(obj);
 		}

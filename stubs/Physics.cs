@@ -73,8 +73,8 @@ namespace UnityEngine
 			for (int i = 0; i < 8; i++)
 			{
 				Vector3 p = transform.TransformPoint(center + new Vector3((i & 1) == 0 ? -half.x : half.x, (i & 2) == 0 ? -half.y : half.y, (i & 4) == 0 ? -half.z : half.z));
-				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
-				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+				min = Physics.Min(min, p);
+				max = Physics.Max(max, p);
 			}
 			return true;
 		}
@@ -179,6 +179,8 @@ namespace UnityEngine
 			return found;
 		}
 
+		internal static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
+		internal static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
 		static float Get(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 		static bool Inside(Vector3 p, Vector3 min, Vector3 max) { return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z; }
 
@@ -195,7 +197,7 @@ namespace UnityEngine
 			{
 				Vector3[] b = { c.min, c.max }, p;
 				if (bodies[c] != null && previous.TryGetValue(c, out p))
-					b = new[] { new Vector3(Math.Min(b[0].x, p[0].x), Math.Min(b[0].y, p[0].y), Math.Min(b[0].z, p[0].z)), new Vector3(Math.Max(b[1].x, p[1].x), Math.Max(b[1].y, p[1].y), Math.Max(b[1].z, p[1].z)) };
+					b = new[] { Min(b[0], p[0]), Max(b[1], p[1]) };
 				swept[c] = b;
 			}
 			previous = all.ToDictionary(c => c, c => new[] { c.min, c.max });

@@ -87,20 +87,16 @@ public class HelperTests
 		Menu(960, 640);
 		Assert.Null(GameObject.Find("Credits").guiText.font);
 		GUITexture placed = null;
-		Engine.Build(() =>
+		System.Action place = () => Engine.Build(() =>
 		{
 			placed = new GameObject("Placed").AddComponent<GUITexture>();
 			placed.pixelInset = new Rect(100, 50, 40, 20);
 			placed.gameObject.AddComponent<ScreenRes>().isPos = true;
 		});
+		place();
 		Assert.Equal(new Rect(100, 50, 40, 20), placed.pixelInset);
 		Menu(480, 320);
-		Engine.Build(() =>
-		{
-			placed = new GameObject("Placed").AddComponent<GUITexture>();
-			placed.pixelInset = new Rect(100, 50, 40, 20);
-			placed.gameObject.AddComponent<ScreenRes>().isPos = true;
-		});
+		place();
 		Assert.Equal(new Rect(50, 25, 20, 10), placed.pixelInset);
 	}
 
