@@ -557,8 +557,8 @@ public class PlayerScript : MonoBehaviour
     /// <summary>
     /// Aims at a point halfway in X between the car and the current waypoint, at the car's height
     /// and the waypoint's Z, in the car's local space. Within 20 units (squared distance under 400)
-    /// the waypoint counts as reached: both counters advance, the weapon object is told the new
-    /// index in mode 3, and passing the last index wraps to 0 and raises currentWaypointLap.
+    /// the waypoint counts as reached: both counters advance, passing the last index wraps to 0 and
+    /// raises currentWaypointLap, and the weapon object is told the new index in mode 3.
     /// </summary>
     public virtual void NavigateTowardsWaypoint()
     {
@@ -567,14 +567,14 @@ public class PlayerScript : MonoBehaviour
         {
             currentWaypoint++;
             localCurrentWaypoint++;
-            if (GlobalVars.gameMode == 3 && pulimot != null)
-            {
-                pulimot.SendMessage("SetWaypoint", currentWaypoint);
-            }
             if (currentWaypoint >= waypointsLength)
             {
                 currentWaypoint = 0;
                 currentWaypointLap++;
+            }
+            if (GlobalVars.gameMode == 3 && pulimot != null)
+            {
+                pulimot.SendMessage("SetWaypoint", currentWaypoint);
             }
         }
         // Wrong way means the car's forward direction points away from the current waypoint
@@ -818,7 +818,7 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public virtual bool GetTrackDir()
     {
-        Vector3 deltaToNext = waypoints[currentWaypoint + 1].position - waypoints[currentWaypoint].position;
+        Vector3 deltaToNext = waypoints[(currentWaypoint + 1) % waypointsLength].position - waypoints[currentWaypoint].position;
         bool isTrueDir;
         if (Vector3.Dot(_transform.forward, deltaToNext) < 0)
         {//wrong dir

@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -134,6 +135,24 @@ public class BattleTests
 		Assert.True(red);
 		RaceTests.Drive(game, 3.5f, ref target);
 		OponentScript hit = other.GetComponent<OponentScript>();
+		Homes(game, other, ref target, 1); // the projectile sets off from the shooter's waypoint, not the first one
+		RaceTests.Drive(game, 3.1f, ref target);
+		Assert.False(RaceTests.Field<bool>(hit, "isSpeedToZero"));
+		// Passing the last waypoint, the shooter is told waypoint 0, and a shot fired then homes from there.
+		int last = CountDown.waypointsLength - 1;
+		typeof(PlayerScript).GetField("currentWaypoint", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Player.GetComponent<PlayerScript>(), last);
+		Player.transform.position = CountDown.waypointsBuiltin[last].position;
+		Player.transform.rotation = CountDown.waypointsBuiltin[last].rotation;
+		Player.rigidbody.velocity = Player.transform.forward * Player.rigidbody.velocity.magnitude;
+		target = 0;
+		Player.SendMessage("AddBullet", "misil");
+		Homes(game, other, ref target, 0);
+		Assert.Empty(Engine.Errors);
+	}
+
+	static void Homes(TestGame game, GameObject other, ref int target, int firstWaypoint)
+	{
+		OponentScript hit = other.GetComponent<OponentScript>();
 		bool lifted = false;
 		for (int i = 0; i < 30 * 5 && !lifted; i++)
 		{
@@ -141,14 +160,12 @@ public class BattleTests
 			GameObject.Find("ComputerCar1").transform.position = GameObject.Find("ComputerCar2").transform.position = Player.transform.position - Player.transform.forward * 50;
 			if (i == 10) game.Click(X, Misil);
 			RaceTests.Drive(game, 1 / 30f, ref target);
-			if (i == 11) // the projectile sets off from the shooter's waypoint, not the first one
-				Assert.InRange(RaceTests.Field<int>(GameObject.Find("Projectile(Clone)").GetComponent<ProjectileHit>(), "currentWaypoint"), 1, 30);
+			if (i == 11)
+				Assert.InRange(RaceTests.Field<int>(GameObject.Find("Projectile(Clone)").GetComponent<ProjectileHit>(), "currentWaypoint"), firstWaypoint, CountDown.waypointsLength - 1);
 			lifted = RaceTests.Field<bool>(hit, "isSpeedToZero") && other.rigidbody.velocity.y > 0;
 		}
 		Assert.True(lifted);
 		Assert.Null(GameObject.Find("Projectile(Clone)"));
-		RaceTests.Drive(game, 3.1f, ref target);
-		Assert.False(RaceTests.Field<bool>(hit, "isSpeedToZero"));
 	}
 
 	[Fact]

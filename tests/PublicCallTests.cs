@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -57,6 +58,11 @@ public class PublicCallTests
 		GlobalVars.playerCar.transform.rotation = Quaternion.Euler(0, 180, 0);
 		Assert.False(player.GetTrackDir());
 		GlobalVars.playerCar.transform.rotation = Quaternion.identity;
+		FieldInfo waypoint = typeof(PlayerScript).GetField("currentWaypoint", BindingFlags.Instance | BindingFlags.NonPublic);
+		object reached = waypoint.GetValue(player);
+		waypoint.SetValue(player, CountDown.waypointsLength - 1);
+		Assert.True(player.GetTrackDir());
+		waypoint.SetValue(player, reached);
 		game.Wait(6);
 		player.BrakeToZero();
 		Assert.True(RaceTests.Field<bool>(player, "isSpeedToZero"));
