@@ -171,6 +171,7 @@ public class MenuAction : MonoBehaviour {
 		else if(Application.systemLanguage.ToString() == "Spanish") GlobalVars.language = "spanish";
 		
 		if(PlayerPrefs.GetFloat("musicVolume") != 0) GlobalVars.musicVolume = PlayerPrefs.GetFloat("musicVolume");
+		if(PlayerPrefs.GetFloat("effectsVolume") != 0) GlobalVars.effectsVolume = PlayerPrefs.GetFloat("effectsVolume");
 		GlobalVars.accelerometer = PlayerPrefs.GetInt("accelerometer");
 		
 		GetLabel(0);

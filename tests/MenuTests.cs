@@ -56,7 +56,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AudioSlidersSetAndSaveTheVolumesAndTheMusicFollows()
+	public void AudioSlidersSetAndSaveTheVolumesTheMusicFollowsAndBothSurviveARestart()
 	{
 		TestGame game = Menu();
 		game.Run(Second, "wait 1", First, "wait 1", "click 467 386", "click 440 259", "wait 0.1");
@@ -65,6 +65,9 @@ public class MenuTests
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("effectsVolume"), 2);
 		Assert.Equal(0.2f, PlayerPrefs.GetFloat("musicVolume"), 2);
 		Assert.Equal(0.2f, GameObject.Find("FondMusic").audio.volume, 2);
+		Menu(keepPrefs: true);
+		Assert.Equal(0.5f, GlobalVars.effectsVolume, 2);
+		Assert.Equal(0.2f, GlobalVars.musicVolume, 2);
 	}
 
 	[Fact]
