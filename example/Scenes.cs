@@ -120,7 +120,7 @@ public static partial class Scenes
 		for (int i = 0; i < 6; i++)
 		{
 			float angle = i * 60 * Mathf.Deg2Rad;
-			cars[i] = Obj(Cars[i], wheel.transform, 5 * (float)Math.Sin(angle), -5 * (float)Math.Cos(angle)).transform;
+			cars[i] = Obj(Cars[i], wheel.transform, -5 * (float)Math.Sin(angle), -5 * (float)Math.Cos(angle)).transform;
 			cars[i].gameObject.AddComponent<MeshRenderer>();
 		}
 		wheel.transform.eulerAngles = new Vector3(0, 0, 120);

@@ -20,6 +20,9 @@ public class SelectionTests
 		game.Run("press 480 300", "move 480 240", "release 480 240", "wait 0.1");
 		Assert.Equal(120f, wheel.eulerAngles.z, 1);
 		Assert.Equal("Mustang", GlobalVars.playerCarName);
+		Transform mustang = GameObject.Find("Mustang").transform;
+		Assert.Equal(0f, mustang.position.x, 2);
+		Assert.Equal(-5f, mustang.position.y, 2);
 		game.Run("press 480 300", "move 480 60");
 		Assert.Equal(160f, wheel.eulerAngles.z, 1);
 		game.Run("release 480 60", "wait 0.1");
