@@ -161,7 +161,7 @@ public static partial class Scenes
 		sphere.radius = 0.3f;
 		sphere.isTrigger = true;
 		shot.AddComponent<MeshRenderer>();
-		return shot;
+		return Engine.Asset(shot);
 	}
 
 	static GameObject Effect(string name)
