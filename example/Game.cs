@@ -91,6 +91,8 @@ public class Game
 			s.Append(g.name + " " + g.transform.position + " [" + string.Join(", ", g.GetComponentsInChildren<Component>().Where(c => c.gameObject == g).Select(c => c.GetType().Name)) + "]");
 			Animation a = g.animation;
 			if (a != null && a.playing != null) s.Append(" playing " + a.playing);
+			AudioSource sound = g.audio;
+			if (sound != null && sound.isPlaying && sound.clip != null) s.Append(" sound " + sound.clip.name + " pitch " + sound.pitch.ToString("0.00", CultureInfo.InvariantCulture));
 			OponentScript o = g.GetComponent<OponentScript>();
 			if (o != null) s.Append(" lap " + o.currentLap + " place " + o.finalPosition + (o.opCompleteLaps ? " done" : ""));
 			Rigidbody r = g.rigidbody;

@@ -132,7 +132,9 @@ public static partial class Scenes
 		for (int i = 1; i <= 6; i++)
 		{
 			GameObject crates = new GameObject("track" + i + "_Crates");
-			crates.AddComponent<AudioSource>().clip = new AudioClip { name = "pickup" };
+			AudioSource pickup = crates.AddComponent<AudioSource>();
+			pickup.clip = new AudioClip { name = "pickup" };
+			pickup.playOnAwake = false;
 			foreach (float angle in new[] { 45f, 200f })
 			{
 				Transform group = Obj("Group", crates.transform).transform;
@@ -184,7 +186,7 @@ public static partial class Scenes
 		GameObject car = new GameObject(name);
 		car.tag = player ? "PlayerCar" : "ComputerCar";
 		car.AddComponent<Rigidbody>().mass = 50;
-		car.AddComponent<AudioSource>();
+		car.AddComponent<AudioSource>().clip = new AudioClip { name = "engine" };
 		BoxCollider body = car.AddComponent<BoxCollider>();
 		body.center = new Vector3(0, 0.2f, 0);
 		body.size = new Vector3(1.8f, 1, 3.6f);
@@ -198,7 +200,7 @@ public static partial class Scenes
 		props.maxSpeed = maxSpeed;
 		props.GearRatio = new float[] { 10, 7, 5, 3.5f };
 		props.startEngine = new AudioClip { name = "start_engine" };
-		props.engine = new AudioClip { name = "engine" };
+		props.engine = car.audio.clip;
 		props.carCrash = new AudioClip { name = "car_crash" };
 		props.carHit = new AudioClip { name = "car_hit" };
 		props.centerOfMass = Obj("CenterOfMass", car.transform, 0, -0.3f).transform;
@@ -275,7 +277,9 @@ public static partial class Scenes
 		}
 
 		GameObject camera = Obj("Main Camera", null, 0, 5, -10);
-		camera.AddComponent<AudioSource>().clip = new AudioClip { name = "race_music" };
+		AudioSource music = camera.AddComponent<AudioSource>();
+		music.clip = new AudioClip { name = "race_music" };
+		music.playOnAwake = false;
 		camera.AddComponent<SmoothFollow>();
 		new GameObject("Skidmarks").AddComponent<Skidmarks>();
 		Text("FPS", 0.02f, 0.05f).gameObject.AddComponent<FramesPerSecond>();

@@ -212,6 +212,8 @@ namespace UnityEngine
 
 		static void Awake(Component c)
 		{
+			AudioSource source = c as AudioSource;
+			if (source != null && source.enabled && source.clip != null && source.playOnAwake) source.Play();
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || b.awoken) return;
 			b.awoken = true;

@@ -102,7 +102,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void TiltDrivesForwardSteersAndShiftsGears()
+	public void TiltDrivesForwardSteersAndShiftsGearsWithTheEngineSound()
 	{
 		TestGame game = Race();
 		game.Wait(4);
@@ -112,6 +112,8 @@ public class RaceTests
 		Assert.True(Heading > 20 && Heading < 180);
 		Assert.True(Field<int>(script, "CurrentGear") > 0);
 		Assert.True(GlobalVars.fSpeed > 30);
+		AudioSource engine = GlobalVars.playerCar.audio;
+		Assert.True(engine.isPlaying && engine.clip.name == "engine" && engine.pitch > 1);
 		Transform wheel = GlobalVars.playerCar.GetComponentsInChildren<WheelAlignment_Script>()[0].transform;
 		Assert.NotEqual(Player.rotation.eulerAngles.x, wheel.rotation.eulerAngles.x);
 		Input.acceleration = new Vector3(-1, 0, 0);
