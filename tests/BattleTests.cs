@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -140,7 +139,7 @@ public class BattleTests
 		Assert.False(RaceTests.Field<bool>(hit, "isSpeedToZero"));
 		// Passing the last waypoint, the shooter is told waypoint 0, and a shot fired then homes from there.
 		int last = CountDown.waypointsLength - 1;
-		typeof(PlayerScript).GetField("currentWaypoint", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Player.GetComponent<PlayerScript>(), last);
+		RaceTests.SetField(Player.GetComponent<PlayerScript>(), "currentWaypoint", last);
 		Player.transform.position = CountDown.waypointsBuiltin[last].position;
 		Player.transform.rotation = CountDown.waypointsBuiltin[last].rotation;
 		Player.rigidbody.velocity = Player.transform.forward * Player.rigidbody.velocity.magnitude;

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -58,11 +57,10 @@ public class PublicCallTests
 		GlobalVars.playerCar.transform.rotation = Quaternion.Euler(0, 180, 0);
 		Assert.False(player.GetTrackDir());
 		GlobalVars.playerCar.transform.rotation = Quaternion.identity;
-		FieldInfo waypoint = typeof(PlayerScript).GetField("currentWaypoint", BindingFlags.Instance | BindingFlags.NonPublic);
-		object reached = waypoint.GetValue(player);
-		waypoint.SetValue(player, CountDown.waypointsLength - 1);
+		int reached = RaceTests.Field<int>(player, "currentWaypoint");
+		RaceTests.SetField(player, "currentWaypoint", CountDown.waypointsLength - 1);
 		Assert.True(player.GetTrackDir());
-		waypoint.SetValue(player, reached);
+		RaceTests.SetField(player, "currentWaypoint", reached);
 		game.Wait(6);
 		player.BrakeToZero();
 		Assert.True(RaceTests.Field<bool>(player, "isSpeedToZero"));

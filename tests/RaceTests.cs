@@ -41,10 +41,9 @@ public class RaceTests
 		}
 	}
 
-	public static T Field<T>(object o, string name)
-	{
-		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-	}
+	public static T Field<T>(object o, string name) { return (T)FieldOf(o, name).GetValue(o); }
+	public static void SetField(object o, string name, object value) { FieldOf(o, name).SetValue(o, value); }
+	static FieldInfo FieldOf(object o, string name) { return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public); }
 
 	static Transform Player { get { return GlobalVars.playerCar.transform; } }
 	static float Heading { get { return Player.eulerAngles.y; } }
@@ -316,7 +315,7 @@ public class RaceTests
 		game.Wait(4);
 		PlayerScript script = GlobalVars.playerCar.GetComponent<PlayerScript>();
 		OponentScript[] others = GameObject.FindGameObjectsWithTag("ComputerCar").Select(c => c.GetComponent<OponentScript>()).ToArray();
-		typeof(PlayerScript).GetField("currentLap", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(script, 2);
+		SetField(script, "currentLap", 2);
 		others[1].currentLap = 3;
 		script.GetPlayerPosition();
 		Assert.Equal("2/4", GameObject.Find("CurrentPos").guiText.text);
