@@ -18,7 +18,9 @@ public static partial class Scenes
 	static void Prefabs()
 	{
 		GameObject music = new GameObject("FondMusic");
-		music.AddComponent<AudioSource>().loop = true;
+		AudioSource source = music.AddComponent<AudioSource>();
+		source.loop = true;
+		source.clip = new AudioClip { name = "menu_music" };
 		music.AddComponent<Volume>();
 		Engine.RegisterResource("FondMusic", music);
 		Engine.RegisterResource("Knopka", Pic("Knopka", "knopka", 0, 0, new Rect(-60, -60, 120, 120)).gameObject);

@@ -64,7 +64,10 @@ public class MenuTests
 		Assert.Equal(0.2f, GlobalVars.musicVolume, 2);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("effectsVolume"), 2);
 		Assert.Equal(0.2f, PlayerPrefs.GetFloat("musicVolume"), 2);
-		Assert.Equal(0.2f, GameObject.Find("FondMusic").audio.volume, 2);
+		AudioSource music = GameObject.Find("FondMusic").audio;
+		Assert.True(music.isPlaying);
+		Assert.Equal("menu_music", music.clip.name);
+		Assert.Equal(0.2f, music.volume, 2);
 		Menu(keepPrefs: true);
 		Assert.Equal(0.5f, GlobalVars.effectsVolume, 2);
 		Assert.Equal(0.2f, GlobalVars.musicVolume, 2);
