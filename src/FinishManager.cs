@@ -242,13 +242,13 @@ public class FinishManager : MonoBehaviour
 	
 	public virtual string FormatTime(float time)
 	{
-		// Trace: 65.37 s gives minutes 1, seconds 5 and fraction 653 % 10 = 3, so the output is
-		// 01:05:03; the last field is tenths of a second.
+		// Trace: 65.37 s gives minutes 1, seconds 5 and fraction 6537 % 100 = 37, so the output is
+		// 01:05:37; the last field is hundredths of a second.
 		int intTime = (int) time;
 		int minutes = intTime / 60;
 		int seconds = intTime % 60;
-		int fraction = (int) (time * 10);
-		fraction = fraction % 10;
+		int fraction = (int) (time * 100);
+		fraction = fraction % 100;
 		string Output = System.String.Empty;
 		
 		if (minutes < 10) 
@@ -269,8 +269,6 @@ public class FinishManager : MonoBehaviour
 			Output = System.String.Concat(Output, seconds.ToString());
 		}
 		
-		// fraction % 10 is below 10 for any input, so this branch always runs and puts ":0" before
-		// the digit.
 		if (fraction < 10)
 		{
 			Output = System.String.Concat(Output, ":0", fraction.ToString());

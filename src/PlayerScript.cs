@@ -1239,15 +1239,15 @@ public class PlayerScript : MonoBehaviour
 
 
     /// <summary>
-    /// Formats seconds as minutes:seconds:tenths, e.g. 75.37 gives 1, 15 and (int)753.7 % 10 = 3,
-    /// shown as "01:15:03". k is always a single digit, so the ":0" branch is the one taken.
+    /// Formats seconds as minutes:seconds:hundredths, e.g. 75.37 gives 1, 15 and (int)7537 % 100 =
+    /// 37, shown as "01:15:37". A k below 10 gets a leading zero.
     /// </summary>
     public virtual string FormatTime(float time)
     {
         int i = (int)time / 60;
         int j = (int)time % 60;
-        int k = (int)(time * 10);
-        k %= 10;
+        int k = (int)(time * 100);
+        k %= 100;
         string result = null;
         if (i < 10) result = "0" + i.ToString() + ":";
         else result = i.ToString() + ":";

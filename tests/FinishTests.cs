@@ -25,9 +25,9 @@ public class FinishTests
 		TestGame game = Finish(2, 2);
 		string screen = game.ScreenText();
 		Assert.Contains("text Finished: You have finished 2!", screen);
-		Assert.Contains("text Lap1: Lap 01:05:03", screen);
-		Assert.Contains("text Lap3: Lap 01:20:02", screen);
-		Assert.Contains("text Total: Total 03:35:07", screen);
+		Assert.Contains("text Lap1: Lap 01:05:37", screen);
+		Assert.Contains("text Lap3: Lap 01:20:25", screen);
+		Assert.Contains("text Total: Total 03:35:72", screen);
 		Assert.Contains("text Result: Not bad!", screen);
 		Assert.Contains("unlocked a new track!", screen);
 		Assert.Equal(1, PlayerPrefs.GetInt("track2"));
@@ -66,7 +66,7 @@ public class FinishTests
 		string screen = game.ScreenText();
 		Assert.Contains("¡Has terminado 1!", screen);
 		Assert.Contains("¡Excelente resultado!", screen);
-		Assert.Contains("Vta. 01:05:03", screen);
+		Assert.Contains("Vta. 01:05:37", screen);
 		Assert.Contains("todas las pistas!", screen);
 	}
 
