@@ -143,7 +143,7 @@ public class LookTarget : MonoBehaviour
 			}
 			else if (_rockets > 0)
 			{
-				ShootRocket((int)rocketDelay);
+				ShootRocket(rocketDelay);
 			}
 		}
 	}
@@ -162,7 +162,7 @@ public class LookTarget : MonoBehaviour
 		Object.Destroy((Object)((Component)val).gameObject, 2f);
 	}
 
-	public virtual void ShootRocket(int delay)
+	public virtual void ShootRocket(float delay)
 	{
 		if (!(Time.time - shootTime >= (float)delay))
 		{

@@ -85,8 +85,10 @@ public class BattleTests
 		Assert.Equal("ComputerCar1", GlobalVars.nearestEnemy);
 		foreach (string weapon in new[] { "misil", "grenade", "metra" }) other.SendMessage("AddBullet", weapon);
 		string[] order = new string[0];
-		for (int i = 0; i < 30 * 10; i++)
+		int rockets = 0;
+		for (int i = 0; i < 30 * 11; i++)
 		{
+			if (i == 30 * 10) rockets = RaceTests.Field<int>(look, "_rockets");
 			GlobalVars.playerPosition = 2;
 			Player.transform.position = other.transform.position + other.transform.forward * 25;
 			game.Frame();
@@ -94,6 +96,7 @@ public class BattleTests
 				if (GameObject.Find(shot) != null && !order.Contains(shot)) order = order.Concat(new[] { shot }).ToArray();
 		}
 		Assert.Equal(new[] { "Projectile(Clone)", "Grenade(Clone)", "Rocket(Clone)" }, order);
+		Assert.InRange(rockets - RaceTests.Field<int>(look, "_rockets"), 1, 2); // half a second apart
 	}
 
 	[Fact]
