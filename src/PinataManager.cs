@@ -18,7 +18,7 @@ public class PinataManager : MonoBehaviour {
 			for (int a = 0; a < 4; a++) {
 				GameObject newPinata = (GameObject) Instantiate(Resources.Load("Pinata"),pinataStands[i].position,Quaternion.identity);
 				newPinata.transform.parent = pinataStands[i];
-				newPinata.transform.Translate(pinataStands[i].right*Time.deltaTime*3*50*a);
+				newPinata.transform.Translate(pinataStands[i].right*margin*a);
 			}
 		}
 		

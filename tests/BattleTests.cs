@@ -206,5 +206,7 @@ public class BattleTests
 		Transform[] stands = GameObject.Find("PinataManager").GetComponentsInChildren<Transform>().Where(t => t.name == "Stand").ToArray();
 		Assert.Equal(3, stands.Length);
 		Assert.All(stands, s => Assert.Equal(4, s.GetComponentsInChildren<Transform>().Count(t => t.name == "Pinata(Clone)")));
+		Vector3[] row = stands[0].GetComponentsInChildren<Transform>().Where(t => t.name == "Pinata(Clone)").Select(t => t.position).ToArray();
+		Assert.Equal(3, Vector3.Distance(row[0], row[1]), 3);
 	}
 }
