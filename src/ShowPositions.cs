@@ -49,7 +49,7 @@ public class ShowPositions : MonoBehaviour {
 		rect = new Rect(Screen.width-size.x-pos.x, pos.y, size.x, size.y);
 		
 		//Changing the position indicators based on resolution.
-		firstFactor = (size.x*0.5F)*Screen.width/960;
+		firstFactor = size.x*0.5F;
 		secondFactor = firstFactor+size.x;
 		thirdFactor = secondFactor+size.x;
 		forthFactor = thirdFactor+size.x;

@@ -7,9 +7,9 @@ using Xunit;
 public class RaceTests
 {
 	/// <summary>A race on track1 with the settings given, started the way the track selection starts it.</summary>
-	public static TestGame Race(int control = 0, int mode = 1, int difficulty = 2, string car = "Mustang", bool keepPrefs = false, string track = "track1", string language = "english")
+	public static TestGame Race(int control = 0, int mode = 1, int difficulty = 2, string car = "Mustang", bool keepPrefs = false, string track = "track1", string language = "english", int width = 960)
 	{
-		TestGame game = new TestGame(keepPrefs: keepPrefs);
+		TestGame game = new TestGame(width, width * 2 / 3, keepPrefs);
 		GlobalVars.accelerometer = control;
 		GlobalVars.gameMode = mode;
 		GlobalVars.gameDifficulty = difficulty;
@@ -311,7 +311,7 @@ public class RaceTests
 	[Fact]
 	public void PlacesRankTheCarsByLapThenWaypoint()
 	{
-		TestGame game = Race();
+		TestGame game = Race(width: 2560);
 		game.Wait(4);
 		PlayerScript script = GlobalVars.playerCar.GetComponent<PlayerScript>();
 		OponentScript[] others = GameObject.FindGameObjectsWithTag("ComputerCar").Select(c => c.GetComponent<OponentScript>()).ToArray();
@@ -321,5 +321,8 @@ public class RaceTests
 		Assert.Equal("2/4", GameObject.Find("CurrentPos").guiText.text);
 		Assert.Equal(2, GlobalVars.playerPosition);
 		Assert.Equal(1, others[1].finalPosition);
+		ShowPositions avatar = GameObject.Find("Oponent4").GetComponent<ShowPositions>();
+		game.Wait(4);
+		Assert.Equal(Field<float>(avatar, "secondPos"), Field<Rect>(avatar, "rect").y);
 	}
 }
