@@ -214,8 +214,8 @@ public class CountDown : MonoBehaviour
 	
 	public virtual void Update()
 	{
-		// Each Escape press starts another GameFinish coroutine.
-		if (Input.GetKeyDown(KeyCode.Escape) == true)
+		// Escape starts the finish once; a second press does nothing.
+		if (Input.GetKeyDown(KeyCode.Escape) == true && !CountDown.finish)
 		{
 			this.StartCoroutine_Auto(this.GameFinish());
 		}
@@ -260,17 +260,20 @@ public class CountDown : MonoBehaviour
 	public virtual IEnumerator GameStart()
 	{
 		// With countMax 3 the label shows 3, 2 and 1 for a second each, then GO for a second; zero
-		// or less goes straight to GO.
+		// or less goes straight to GO. A finish during the countdown ends it before the race
+		// starts.
 		this.countDown = this.countMax;
 		while (this.countDown > 0)
 		{
 			this.guiCountDown.text = "<color='#ff6600'>" + this.countDown.ToString() + "</color>";
 			yield return new WaitForSeconds(1.0f);
+			if (CountDown.finish) yield break;
 			this.countDown--;
 		}
 		
 		this.guiCountDown.text = "<color='#ff6600'>GO</color>";
 		yield return new WaitForSeconds(1.0f);
+		if (CountDown.finish) yield break;
 		
 		this.guiCountDown.enabled = false;
 		// Wheel scripts act only once this flag is true; Time.time at this moment is stored as

@@ -10,12 +10,14 @@ public class FinishTests
 		game.Wait(4.5f);
 		GlobalVars.playerPosition = place;
 		game.Key("Escape");
+		game.Key("Escape");
 		GlobalVars.timeXLap = new[] { 65.37f, 70.1f, 80.25f };
 		Assert.True(CountDown.finish);
 		Assert.True(GameObject.Find("iTween Camera Fade").guiTexture.color.a > 0.9f);
 		Assert.Null(GameObject.FindWithTag("HUD"));
 		Assert.Null(GameObject.FindWithTag("PAD"));
 		game.Wait(3.1f);
+		Assert.Single(Engine.Objects(), g => g.name == "Finish(Clone)");
 		return game;
 	}
 
@@ -81,6 +83,18 @@ public class FinishTests
 		Assert.True(CountDown.finish);
 		game.Wait(3.1f);
 		Assert.NotNull(GameObject.Find("Finish(Clone)"));
+	}
+
+	[Fact]
+	public void EscapeDuringTheCountdownFinishesWithoutStartingTheRace()
+	{
+		TestGame game = RaceTests.Race();
+		game.Wait(1.5f);
+		game.Key("Escape");
+		game.Wait(4);
+		Assert.False(CountDown.start);
+		Assert.Equal("", GameObject.Find("StartTime").guiText.text);
+		Assert.Single(Engine.Objects(), g => g.name == "Finish(Clone)");
 	}
 
 	[Fact]
