@@ -228,14 +228,15 @@ public class Ruleta : MonoBehaviour
 		{
 			// If the wheel ended more than 30 degrees above pos it moves on 60, if more than 30
 			// below it goes back 60, and otherwise it returns to pos. Example: pos 120 released at
-			// 160 gives a difference of -40, so it lands on 180.
-			if (!(Mathf.Abs(pos - transform.eulerAngles.z) <= 30f) && !(pos - transform.eulerAngles.z >= 0f))
+			// 160 gives a difference of -40, so it lands on 180. The difference is taken the short
+			// way round, so pos 300 released at 5 gives -65 and lands on 0.
+			if (!(Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.z, pos)) <= 30f) && !(Mathf.DeltaAngle(transform.eulerAngles.z, pos) >= 0f))
 			{
 				transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, pos + 60f);
 				pos = transform.eulerAngles.z;
 				showInfo = false;
 			}
-			else if (!(pos - transform.eulerAngles.z <= 30f))
+			else if (!(Mathf.DeltaAngle(transform.eulerAngles.z, pos) <= 30f))
 			{
 				transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, pos - 60f);
 				pos = transform.eulerAngles.z;

@@ -206,13 +206,14 @@ namespace UnityEngine
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0, 1); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float LerpAngle(float a, float b, float t)
+		public static float DeltaAngle(float current, float target)
 		{
-			float d = (b - a) % 360f;
+			float d = (target - current) % 360f;
 			if (d > 180) d -= 360;
 			if (d < -180) d += 360;
-			return a + d * Clamp01(t);
+			return d;
 		}
+		public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
 		public static float SmoothStep(float from, float to, float t)
 		{
 			t = Clamp01(t);

@@ -32,6 +32,10 @@ public class SelectionTests
 		float turned = vocho.localRotation.eulerAngles.y;
 		game.Run("wait 0.5");
 		Assert.NotEqual(turned, vocho.localRotation.eulerAngles.y);
+		game.Run("press 480 400", "move 480 40", "release 480 40", "press 480 400", "move 480 40", "release 480 40", "wait 0.1");
+		Assert.Equal("Jeep", GlobalVars.playerCarName);
+		game.Run("press 480 600", "move 480 210", "release 480 210", "wait 0.1");
+		Assert.Equal("Micro", GlobalVars.playerCarName);
 		game.Run("click 50 40");
 		Assert.Equal("menu", Application.loadedLevelName);
 		Open("ruleta").Run("click 900 40");
