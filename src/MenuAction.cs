@@ -448,8 +448,21 @@ public class MenuAction : MonoBehaviour {
 				}
 				else{
 					if(GUI.Button(rect4,button4, buttonStyle)) {
-						isBlinkButton4 = true;
-						StartCoroutine(NextLevel(1,4));
+						if(button4 == "Default" || button4 == "Predeterminado"){
+							GlobalVars.effectsVolume = 1;
+							GlobalVars.musicVolume = 1;
+							GlobalVars.accelerometer = 0;
+							GlobalVars.language = Application.systemLanguage.ToString() == "Spanish" ? "spanish" : "english";
+							PlayerPrefs.SetFloat("effectsVolume", 1);
+							PlayerPrefs.SetFloat("musicVolume", 1);
+							PlayerPrefs.SetInt("accelerometer", 0);
+							PlayerPrefs.SetString("language", string.Empty);
+							StartCoroutine(Back());
+						}
+						else{
+							isBlinkButton4 = true;
+							StartCoroutine(NextLevel(1,4));
+						}
 					}
 				}
 			}

@@ -85,6 +85,10 @@ public class MenuTests
 		Assert.Equal(new[] { "Audio", "Controls", "Language", "Default" }, Buttons());
 		game.Run(Second, "wait 1", Second, "wait 1");
 		Assert.Equal(1, PlayerPrefs.GetInt("accelerometer"));
+		game.Run(Fourth, "wait 1");
+		Assert.Equal(0, GlobalVars.accelerometer);
+		Assert.Equal(0, PlayerPrefs.GetInt("accelerometer"));
+		Assert.Equal(new[] { "Start game", "Options", "Help", "About" }, Buttons());
 	}
 
 	[Fact]
