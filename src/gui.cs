@@ -84,6 +84,7 @@ public class gui : MonoBehaviour {
 		   if (rotating)
 				yield break;
 			rotating = true;
+			isMoving = true;
  
 			Quaternion startRotation= thisTransform.rotation;
 			Quaternion endRotation= thisTransform.rotation * Quaternion.Euler(degrees);
@@ -99,6 +100,7 @@ public class gui : MonoBehaviour {
  
 				yield return null;
 			}
+			isMoving = false;
 	  }
  
 }

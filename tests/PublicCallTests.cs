@@ -33,12 +33,18 @@ public class PublicCallTests
 		avatar.avatar = new Texture2D { name = "avatar" };
 		avatar.pos = new Vector2(100, 100);
 		avatar.startPosition = 1;
+		Object.DontDestroyOnLoad(cube.gameObject); // the loader opens the menu at 1 s
+		Object.DontDestroyOnLoad(avatar.gameObject);
 		game.Frame();
 		game.Click(125, 640 - 125);
 		game.Wait(0.25f);
 		Assert.InRange(cube.eulerAngles.y, 10, 80);
+		game.Click(125, 640 - 125);
 		game.Wait(0.3f);
 		Assert.Equal(90, cube.eulerAngles.y, 1);
+		game.Click(125, 640 - 125);
+		game.Wait(0.6f);
+		Assert.Equal(180, cube.eulerAngles.y, 1);
 	}
 
 	[Fact]
