@@ -67,7 +67,7 @@ public class HUDManager : MonoBehaviour
 			currentPos.fontSize = 58;
 			timeCount.fontSize = 58;
 		}
-		else if (width > 1500)
+		else
 		{
 			bullets.fontSize = 91;
 			currentLap.fontSize = 91;

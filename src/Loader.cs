@@ -33,7 +33,7 @@ public class Loader : MonoBehaviour
 		{
 			((Component)this).guiText.fontSize = 58;
 		}
-		else if (width > 1500)
+		else
 		{
 			((Component)this).guiText.fontSize = 91;
 		}

@@ -124,7 +124,7 @@ public class MenuAction : MonoBehaviour {
 			textAudioStyle.fontSize = 58;
 			buttonStyle.fontSize = 58;
 		}
-		else if(x > 1500){
+		else{
 			textAudioStyle.fontSize = 91;
 			buttonStyle.fontSize = 91;
 		}

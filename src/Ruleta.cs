@@ -129,8 +129,8 @@ public class Ruleta : MonoBehaviour
 		// here.
 		speedInfo = (GUITexture)GameObject.Find("speed").GetComponent(typeof(GUITexture));
 		float screenWidth = Screen.width;
-		// Each width band up to 1280 sets its own title and info sizes. Widths over 1280 up to
-		// 1500 match no branch and keep the sizes set in the inspector.
+		// Each width band up to 1280 sets its own title and info sizes; wider screens share the
+		// largest.
 		if (!(screenWidth > 480f))
 		{
 			title.fontSize = 14;
@@ -161,7 +161,7 @@ public class Ruleta : MonoBehaviour
 			title.fontSize = 39;
 			infoText.fontSize = 33;
 		}
-		else if (!(screenWidth <= 1500f))
+		else
 		{
 			title.fontSize = 64;
 			infoText.fontSize = 55;

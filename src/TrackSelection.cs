@@ -96,7 +96,7 @@ public class TrackSelection : MonoBehaviour
 			title.fontSize = 39;
 			info.fontSize = 33;
 		}
-		else if (width > 1500f)
+		else
 		{
 			title.fontSize = 64;
 			info.fontSize = 55;
