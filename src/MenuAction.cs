@@ -170,8 +170,8 @@ public class MenuAction : MonoBehaviour {
 		if(PlayerPrefs.GetString("language") != null && PlayerPrefs.GetString("language") != string.Empty) GlobalVars.language = PlayerPrefs.GetString("language");
 		else if(Application.systemLanguage.ToString() == "Spanish") GlobalVars.language = "spanish";
 		
-		if(PlayerPrefs.GetFloat("musicVolume") != 0) GlobalVars.musicVolume = PlayerPrefs.GetFloat("musicVolume");
-		if(PlayerPrefs.GetFloat("effectsVolume") != 0) GlobalVars.effectsVolume = PlayerPrefs.GetFloat("effectsVolume");
+		if(PlayerPrefs.HasKey("musicVolume")) GlobalVars.musicVolume = PlayerPrefs.GetFloat("musicVolume");
+		if(PlayerPrefs.HasKey("effectsVolume")) GlobalVars.effectsVolume = PlayerPrefs.GetFloat("effectsVolume");
 		GlobalVars.accelerometer = PlayerPrefs.GetInt("accelerometer");
 		
 		GetLabel(0);
