@@ -326,7 +326,7 @@ public class OponentScript : MonoBehaviour
 	public virtual void GetWheelGroundHit()
 	{
 		var hit = new WheelHit();
-		if ( FrontLeftWheel.GetGroundHit( out hit ) || FrontLeftWheel.GetGroundHit( out hit ) )
+		if ( FrontLeftWheel.GetGroundHit( out hit ) || FrontRightWheel.GetGroundHit( out hit ) )
 		{
 			if ( !shadow.activeSelf )
 			{
@@ -335,7 +335,7 @@ public class OponentScript : MonoBehaviour
 			if ( wheelLastHitTime != 0 ) wheelLastHitTime = 0;
 		}
 		else
-			if ( !FrontLeftWheel.GetGroundHit( out hit ) || !FrontLeftWheel.GetGroundHit( out hit ) )
+			if ( !FrontLeftWheel.GetGroundHit( out hit ) || !FrontRightWheel.GetGroundHit( out hit ) )
 			{
 				shadow.SetActive( false );
 

@@ -1105,7 +1105,7 @@ public class PlayerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Checks ground contact through the front-left wheel collider. On contact it shows the shadow
+    /// Checks ground contact through the front wheel colliders. On contact it shows the shadow
     /// and clears the airborne timer. In the air it hides the shadow, and after more than 3 seconds
     /// airborne it turns the car one step toward upright (weight deltaTime*20, about 0.4 at a 0.02
     /// s frame) and restarts the timer.
@@ -1114,7 +1114,7 @@ public class PlayerScript : MonoBehaviour
     {
         WheelHit wheelHit;
         wheelHit = default(WheelHit);
-        if (FrontLeftWheel.GetGroundHit(out wheelHit) || FrontLeftWheel.GetGroundHit(out wheelHit))
+        if (FrontLeftWheel.GetGroundHit(out wheelHit) || FrontRightWheel.GetGroundHit(out wheelHit))
         {
             if (!shadow.activeSelf)
             {
@@ -1125,7 +1125,7 @@ public class PlayerScript : MonoBehaviour
                 wheelLastHitTime = 0;
             }
         }
-        if (!FrontLeftWheel.GetGroundHit(out wheelHit) || !FrontLeftWheel.GetGroundHit(out wheelHit))
+        if (!FrontLeftWheel.GetGroundHit(out wheelHit) && !FrontRightWheel.GetGroundHit(out wheelHit))
         {
             shadow.SetActive(false);
             if (wheelLastHitTime == 0)
