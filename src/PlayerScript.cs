@@ -914,8 +914,8 @@ public class PlayerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the rocket icon and count, and if any are left, fires through the weapon object after
-    /// the delay and then takes one off.
+    /// Shows the rocket icon and count, and if any are left, takes one off and fires through the
+    /// weapon object after the delay.
     /// </summary>
     public virtual IEnumerator ShootRocket(float delay)
     {
@@ -923,9 +923,9 @@ public class PlayerScript : MonoBehaviour
         bullets.text = "x" + rocketN;
         if (rocketN > 0)
         {
+            rocketN--;
             yield return new WaitForSeconds(delay);
             pulimot.SendMessage("ShootRocket");
-            rocketN--;
             bullets.text = "x" + rocketN;
         }
     }
@@ -939,9 +939,9 @@ public class PlayerScript : MonoBehaviour
         bullets.text = "x" + grenadeN;
         if (grenadeN > 0)
         {
+            grenadeN--;
             yield return new WaitForSeconds(delay);
             pulimot.SendMessage("ThrowGrenade");
-            grenadeN--;
             bullets.text = "x" + grenadeN;
         }
     }
