@@ -143,6 +143,7 @@ public class PausaManager : MonoBehaviour
                 restart.texture = dexinKnopka;
                 menuTitle.text = SetColor(menuTxt, "333333");
                 menu.texture = dexinKnopka;
+                hitted = null;
             }
         }
             
