@@ -644,7 +644,7 @@ public class MenuAction : MonoBehaviour {
 	}
 	
 	public void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, Color inColor) {
-       GUIStyle backupStyle = style;
+       Color backupColor = style.normal.textColor;
        style.normal.textColor = outColor;
        position.x -= 1;
        GUI.Label(position, text, style);
@@ -659,7 +659,7 @@ public class MenuAction : MonoBehaviour {
  
        style.normal.textColor = inColor;
        GUI.Label(position, text, style);
-       style = backupStyle;
+       style.normal.textColor = backupColor;
    }
  
     public string ReadTxt(){

@@ -309,12 +309,12 @@ public class Ruleta : MonoBehaviour
 
 	/// <summary>
 	/// Draws the text four times, offset one pixel left, right, up and down in outColor, then once
-	/// in place in inColor, which gives an outlined label. GUIStyle is a reference type, so the
-	/// saved reference points to the same style, and the caller's style is left with inColor.
+	/// in place in inColor, which gives an outlined label. The style's text colour is then set
+	/// back.
 	/// </summary>
 	public virtual void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, Color inColor)
 	{
-		GUIStyle savedStyle = style;
+		Color savedColor = style.normal.textColor;
 		style.normal.textColor = outColor;
 		position.x = position.x - 1f;
 		GUI.Label(position, text, style);
@@ -328,7 +328,7 @@ public class Ruleta : MonoBehaviour
 		position.y = position.y - 1f;
 		style.normal.textColor = inColor;
 		GUI.Label(position, text, style);
-		style = savedStyle;
+		style.normal.textColor = savedColor;
 	}
 
 	public virtual void Main()

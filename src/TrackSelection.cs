@@ -273,7 +273,7 @@ public class TrackSelection : MonoBehaviour
 
 	public virtual void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, Color inColor)
 	{
-		GUIStyle originalStyle = style;
+		Color originalColor = style.normal.textColor;
 		style.normal.textColor = outColor;
 		position.x = position.x - 1f;
 		GUI.Label(position, text, style);
@@ -287,7 +287,7 @@ public class TrackSelection : MonoBehaviour
 		position.y = position.y - 1f;
 		style.normal.textColor = inColor;
 		GUI.Label(position, text, style);
-		style = originalStyle;
+		style.normal.textColor = originalColor;
 	}
 
 	public virtual void Main()
