@@ -61,6 +61,7 @@ public class gui : MonoBehaviour {
       IEnumerator AnimateButton(){
           while(MyX > 0){
               MyX -= 1;
+              rect1.x = MyX;
               yield return null;
           }
       }
