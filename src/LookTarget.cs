@@ -45,13 +45,13 @@ public class LookTarget : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		_transform = ((Component)this).transform;
+		_transform = transform;
 	}
 
 	public virtual void Start()
 	{
 		parentObject = _transform.parent;
-		sound = (AudioController)((Component)parentObject).GetComponent(typeof(AudioController));
+		sound = (AudioController)parentObject.GetComponent(typeof(AudioController));
 		targets = GameObject.FindGameObjectsWithTag("ComputerCar");
 		playerCar = GlobalVars.playerCar;
 		InvokeRepeating("FindTarget", 5f, 0.2f);
@@ -65,13 +65,13 @@ public class LookTarget : MonoBehaviour
 		float distance;
 		Vector3 direction;
 		float angle;
-		if (((Component)parentObject).tag != "PlayerCar" && !GlobalVars.playerCarHitted && GlobalVars.playerPosition != 4)
+		if (parentObject.tag != "PlayerCar" && !GlobalVars.playerCarHitted && GlobalVars.playerPosition != 4)
 		{
-			distance = Vector3.Distance(playerCar.transform.position, ((Component)parentObject).transform.position);
-			if (!(distance >= (float)minDistance))
+			distance = Vector3.Distance(playerCar.transform.position, parentObject.transform.position);
+			if (!(distance >= minDistance))
 			{
-				direction = playerCar.transform.position - ((Component)parentObject).transform.position;
-				angle = Vector3.Angle(((Component)parentObject).transform.forward, direction);
+				direction = playerCar.transform.position - parentObject.transform.position;
+				angle = Vector3.Angle(parentObject.transform.forward, direction);
 				if (!(Mathf.Abs(angle) >= 30f))
 				{
 					nearest = playerCar;
@@ -79,16 +79,16 @@ public class LookTarget : MonoBehaviour
 				}
 			}
 		}
-		else if (((Component)parentObject).tag == "PlayerCar")
+		else if (parentObject.tag == "PlayerCar")
 		{
 			GameObject[] candidates = targets;
 			for (int index = 0; index < candidates.Length; index++)
 			{
-				distance = Vector3.Distance(candidates[index].transform.position, ((Component)parentObject).transform.position);
-				if (!(distance >= (float)minDistance))
+				distance = Vector3.Distance(candidates[index].transform.position, parentObject.transform.position);
+				if (!(distance >= minDistance))
 				{
-					direction = candidates[index].transform.position - ((Component)parentObject).transform.position;
-					angle = Vector3.Angle(((Component)parentObject).transform.forward, direction);
+					direction = candidates[index].transform.position - parentObject.transform.position;
+					angle = Vector3.Angle(parentObject.transform.forward, direction);
 					if (!(Mathf.Abs(angle) >= 30f))
 					{
 						GlobalVars.hitTarget = candidates[index];
@@ -103,13 +103,13 @@ public class LookTarget : MonoBehaviour
 			GameObject[] candidates = targets;
 			for (int index = 0; index < candidates.Length; index++)
 			{
-				if (((Object)candidates[index]).name != ((Object)parentObject).name)
+				if (candidates[index].name != parentObject.name)
 				{
-					distance = Vector3.Distance(candidates[index].transform.position, ((Component)parentObject).transform.position);
-					if (!(distance >= (float)minDistance))
+					distance = Vector3.Distance(candidates[index].transform.position, parentObject.transform.position);
+					if (!(distance >= minDistance))
 					{
-						direction = candidates[index].transform.position - ((Component)parentObject).transform.position;
-						angle = Vector3.Angle(((Component)parentObject).transform.forward, direction);
+						direction = candidates[index].transform.position - parentObject.transform.position;
+						angle = Vector3.Angle(parentObject.transform.forward, direction);
 						if (!(Mathf.Abs(angle) >= 30f))
 						{
 							nearest = candidates[index];
@@ -119,20 +119,20 @@ public class LookTarget : MonoBehaviour
 				}
 			}
 		}
-		if ((Object)nearest != (Object)null)
+		if (nearest != null)
 		{
-			((Component)this).transform.LookAt(nearest.transform);
-			Vector3 eulerAngles = ((Component)this).transform.eulerAngles;
+			transform.LookAt(nearest.transform);
+			Vector3 eulerAngles = transform.eulerAngles;
 			eulerAngles.x = eulerAngles.x - 2f;
-			((Component)this).transform.eulerAngles = eulerAngles;
+			transform.eulerAngles = eulerAngles;
 		}
 		else
 		{
-			((Component)this).transform.rotation = Quaternion.Slerp(((Component)this).transform.rotation, ((Component)parentObject).transform.rotation, Time.deltaTime * 2f);
+			transform.rotation = Quaternion.Slerp(transform.rotation, parentObject.transform.rotation, Time.deltaTime * 2f);
 		}
-		if (((Component)parentObject).tag != "PlayerCar" && (Object)nearest != (Object)null)
+		if (parentObject.tag != "PlayerCar" && nearest != null)
 		{
-			GlobalVars.nearestEnemy = ((Object)nearest).name;
+			GlobalVars.nearestEnemy = nearest.name;
 			if (_projectiles > 0)
 			{
 				HitTarget(3);
@@ -150,85 +150,85 @@ public class LookTarget : MonoBehaviour
 
 	public virtual void ShootRocket()
 	{
-		Rigidbody val = (Rigidbody)Instantiate(rocket, ((Component)stvol).transform.position, ((Component)stvol).transform.rotation);
-		val.AddForce(((Component)stvol).transform.forward * val.mass * 6000f);
+		Rigidbody newRocket = (Rigidbody)Instantiate(rocket, stvol.transform.position, stvol.transform.rotation);
+		newRocket.AddForce(stvol.transform.forward * newRocket.mass * 6000f);
 		sound.StartCoroutine_Auto(sound.PlaySound("rocket", 0.3f, false));
-		Physics.IgnoreCollision(((Component)val).collider, ((Component)parentObject).collider);
-		Physics.IgnoreCollision(((Component)val).collider, _colliders[0]);
-		if ((Object)_colliders[1] != (Object)null)
+		Physics.IgnoreCollision(newRocket.collider, parentObject.collider);
+		Physics.IgnoreCollision(newRocket.collider, _colliders[0]);
+		if (_colliders[1] != null)
 		{
-			Physics.IgnoreCollision(((Component)val).collider, _colliders[1]);
+			Physics.IgnoreCollision(newRocket.collider, _colliders[1]);
 		}
-		Object.Destroy((Object)((Component)val).gameObject, 2f);
+		Object.Destroy(newRocket.gameObject, 2f);
 	}
 
 	public virtual void ShootRocket(float delay)
 	{
-		if (!(Time.time - shootTime >= (float)delay))
+		if (!(Time.time - shootTime >= delay))
 		{
 			return;
 		}
-		Rigidbody val = (Rigidbody)Instantiate(rocket, ((Component)stvol).transform.position, ((Component)stvol).transform.rotation);
-		val.AddForce(((Component)stvol).transform.forward * val.mass * 6000f);
+		Rigidbody newRocket = (Rigidbody)Instantiate(rocket, stvol.transform.position, stvol.transform.rotation);
+		newRocket.AddForce(stvol.transform.forward * newRocket.mass * 6000f);
 		sound.StartCoroutine_Auto(sound.PlaySound("rocket", 0.3f, false));
-		Physics.IgnoreCollision(((Component)val).collider, ((Component)parentObject).collider);
-		Physics.IgnoreCollision(((Component)val).collider, _colliders[0]);
-		if ((Object)_colliders[1] != (Object)null)
+		Physics.IgnoreCollision(newRocket.collider, parentObject.collider);
+		Physics.IgnoreCollision(newRocket.collider, _colliders[0]);
+		if (_colliders[1] != null)
 		{
-			Physics.IgnoreCollision(((Component)val).collider, _colliders[1]);
+			Physics.IgnoreCollision(newRocket.collider, _colliders[1]);
 		}
-		Object.Destroy((Object)((Component)val).gameObject, 2f);
+		Object.Destroy(newRocket.gameObject, 2f);
 		shootTime = Time.time;
 		_rockets--;
 	}
 
 	public virtual void ThrowGrenade()
 	{
-		Rigidbody val = (Rigidbody)Instantiate(grenadePrefab, ((Component)stvol).transform.position, Quaternion.identity);
-		val.velocity = ((Component)parentObject).rigidbody.velocity;
+		Rigidbody newGrenade = (Rigidbody)Instantiate(grenadePrefab, stvol.transform.position, Quaternion.identity);
+		newGrenade.velocity = parentObject.rigidbody.velocity;
 		sound.StartCoroutine_Auto(sound.PlaySound("grenade", 0.7f, false));
-		val.AddForce(new Vector3(((Component)stvol).transform.forward.x, ((Component)stvol).transform.forward.y + 0.1f, ((Component)stvol).transform.forward.z) * 2000f);
-		Physics.IgnoreCollision(((Component)val).collider, ((Component)parentObject).collider);
-		Physics.IgnoreCollision(((Component)val).collider, _colliders[0]);
-		if ((Object)_colliders[1] != (Object)null)
+		newGrenade.AddForce(new Vector3(stvol.transform.forward.x, stvol.transform.forward.y + 0.1f, stvol.transform.forward.z) * 2000f);
+		Physics.IgnoreCollision(newGrenade.collider, parentObject.collider);
+		Physics.IgnoreCollision(newGrenade.collider, _colliders[0]);
+		if (_colliders[1] != null)
 		{
-			Physics.IgnoreCollision(((Component)val).collider, _colliders[1]);
+			Physics.IgnoreCollision(newGrenade.collider, _colliders[1]);
 		}
-		Object.Destroy((Object)((Component)val).gameObject, 2f);
+		Object.Destroy(newGrenade.gameObject, 2f);
 	}
 
 	public virtual void ThrowGrenade(int delay)
 	{
-		if (!(Time.time - shootTime >= (float)delay))
+		if (!(Time.time - shootTime >= delay))
 		{
 			return;
 		}
-		Rigidbody val = (Rigidbody)Instantiate(grenadePrefab, ((Component)stvol).transform.position, Quaternion.identity);
-		val.velocity = ((Component)parentObject).rigidbody.velocity;
+		Rigidbody newGrenade = (Rigidbody)Instantiate(grenadePrefab, stvol.transform.position, Quaternion.identity);
+		newGrenade.velocity = parentObject.rigidbody.velocity;
 		sound.StartCoroutine_Auto(sound.PlaySound("grenade", 0.7f, false));
-		val.AddForce(new Vector3(((Component)stvol).transform.forward.x, ((Component)stvol).transform.forward.y + 0.1f, ((Component)stvol).transform.forward.z) * 2000f);
-		Physics.IgnoreCollision(((Component)val).collider, ((Component)parentObject).collider);
-		Physics.IgnoreCollision(((Component)val).collider, _colliders[0]);
-		if ((Object)_colliders[1] != (Object)null)
+		newGrenade.AddForce(new Vector3(stvol.transform.forward.x, stvol.transform.forward.y + 0.1f, stvol.transform.forward.z) * 2000f);
+		Physics.IgnoreCollision(newGrenade.collider, parentObject.collider);
+		Physics.IgnoreCollision(newGrenade.collider, _colliders[0]);
+		if (_colliders[1] != null)
 		{
-			Physics.IgnoreCollision(((Component)val).collider, _colliders[1]);
+			Physics.IgnoreCollision(newGrenade.collider, _colliders[1]);
 		}
-		Object.Destroy((Object)((Component)val).gameObject, 2f);
+		Object.Destroy(newGrenade.gameObject, 2f);
 		shootTime = Time.time;
 		_grenades--;
 	}
 
 	public virtual void HitTarget()
 	{
-		if ((Object)i_projectile == (Object)null)
+		if (i_projectile == null)
 		{
-			i_projectile = (GameObject)Instantiate(projectile, ((Component)stvol).transform.position, Quaternion.identity);
-			i_projectile.rigidbody.velocity = ((Component)parentObject).rigidbody.velocity;
+			i_projectile = (GameObject)Instantiate(projectile, stvol.transform.position, Quaternion.identity);
+			i_projectile.rigidbody.velocity = parentObject.rigidbody.velocity;
 			i_projectile.SendMessage("SetWaypoint", _currentWaypoint);
 			i_projectile.SendMessage("SetShooterCar", stvol);
 			sound.StartCoroutine_Auto(sound.PlaySound("projectile", 0.3f, false));
 			Physics.IgnoreCollision(i_projectile.collider, _colliders[0]);
-			if ((Object)_colliders[1] != (Object)null)
+			if (_colliders[1] != null)
 			{
 				Physics.IgnoreCollision(i_projectile.collider, _colliders[1]);
 			}
@@ -237,19 +237,19 @@ public class LookTarget : MonoBehaviour
 
 	public virtual void HitTarget(int delay)
 	{
-		if (!(Time.time - shootTime >= (float)delay))
+		if (!(Time.time - shootTime >= delay))
 		{
 			return;
 		}
-		if ((Object)i_projectile == (Object)null)
+		if (i_projectile == null)
 		{
-			i_projectile = (GameObject)Instantiate(projectile, ((Component)stvol).transform.position, Quaternion.identity);
-			i_projectile.rigidbody.velocity = ((Component)parentObject).rigidbody.velocity;
+			i_projectile = (GameObject)Instantiate(projectile, stvol.transform.position, Quaternion.identity);
+			i_projectile.rigidbody.velocity = parentObject.rigidbody.velocity;
 			i_projectile.SendMessage("SetWaypoint", _currentWaypoint);
 			i_projectile.SendMessage("SetShooterCar", stvol);
 			sound.StartCoroutine_Auto(sound.PlaySound("projectile", 0.3f, false));
 			Physics.IgnoreCollision(i_projectile.collider, _colliders[0]);
-			if ((Object)_colliders[1] != (Object)null)
+			if (_colliders[1] != null)
 			{
 				Physics.IgnoreCollision(i_projectile.collider, _colliders[1]);
 			}
