@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -88,7 +87,7 @@ public class OponentScript : MonoBehaviour
 	
 	public virtual void Awake()
 	{
-		CarProps carProps = ( CarProps ) ( ( Component ) this ).GetComponent( typeof( CarProps ) );
+		CarProps carProps = ( CarProps ) GetComponent( typeof( CarProps ) );
 		FrontLeftWheel = carProps.FrontLeftWheel;
 		FrontRightWheel = carProps.FrontRightWheel;
 		BackLeftWheel = carProps.BackLeftWheel;
@@ -119,12 +118,12 @@ public class OponentScript : MonoBehaviour
 			pulimot.SendMessage( "SetColliders", GetColliders() );
 		}
 		
-		( ( Component ) this ).rigidbody.centerOfMass = centerOfMass.localPosition;
+		rigidbody.centerOfMass = centerOfMass.localPosition;
 		if ( korpus != null )
 			initialColor = korpus.renderer.material.color;
 		hitTime = Time.time;
-		FrontLeftWheel.brakeTorque = ( float ) Mathf.Infinity;
-		FrontRightWheel.brakeTorque = ( float ) Mathf.Infinity;
+		FrontLeftWheel.brakeTorque = Mathf.Infinity;
+		FrontRightWheel.brakeTorque = Mathf.Infinity;
 		
 		var difficulty = GlobalVars.gameDifficulty;
 		if ( difficulty == 1 )
@@ -134,8 +133,8 @@ public class OponentScript : MonoBehaviour
 		else if ( difficulty == 3 ) maxSpeed *= 1.25f;
 		initSpeed = maxSpeed;
 		
-		( ( Behaviour ) ( ( Component ) this ).audio ).enabled = true;
-		( ( Component ) this ).audio.loop = true;
+		audio.enabled = true;
+		audio.loop = true;
 
 		GetWaypoints();
 		
@@ -168,21 +167,19 @@ public class OponentScript : MonoBehaviour
 		{
 			if ( CountDown.start && canOponentMove )
 			{
-				( ( Component ) this ).rigidbody.drag = ( ( Component ) this ).rigidbody.velocity.magnitude / maxSpeed;
+				rigidbody.drag = rigidbody.velocity.magnitude / maxSpeed;
 				NavigateTowardsWaypoint();
 				AvoidObstacles();
 				EngineRPM = ( FrontLeftWheel.rpm + FrontRightWheel.rpm ) / 2 * GearRatio[ CurrentGear ];
 				ShiftGears();
-				( ( Component ) this ).audio.volume = ( 0.2f + ( ( Component ) this ).rigidbody.velocity.magnitude * 3.6f / 150 ) * GlobalVars.effectsVolume;
-				( ( Component ) this ).audio.pitch = Mathf.Abs( EngineRPM / MaxEngineRPM ) + 1f;
-				if ( !( ( ( Component ) this ).audio.pitch <= 2f ) ) ( ( Component ) this ).audio.pitch = 2f;
+				audio.volume = ( 0.2f + rigidbody.velocity.magnitude * 3.6f / 150 ) * GlobalVars.effectsVolume;
+				audio.pitch = Mathf.Abs( EngineRPM / MaxEngineRPM ) + 1f;
+				if ( !( audio.pitch <= 2f ) ) audio.pitch = 2f;
 				if ( isSpeedToZero )
 				{
-					var a = 1.0f;
-					var i = FrontLeftWheel.sidewaysFriction;
-					var y = i.stiffness = a;
-					var z = i;
-					FrontLeftWheel.sidewaysFriction = z;
+					var fLfriction = FrontLeftWheel.sidewaysFriction;
+					fLfriction.stiffness = 1.0f;
+					FrontLeftWheel.sidewaysFriction = fLfriction;
 					FrontLeftWheel.brakeTorque = Mathf.Infinity;
 					FrontRightWheel.brakeTorque = Mathf.Infinity;
 					FrontLeftWheel.steerAngle = 20;
@@ -190,7 +187,7 @@ public class OponentScript : MonoBehaviour
 				}
 				else
 				{
-					if ( !( ( ( Component ) this ).rigidbody.velocity.magnitude >= maxSpeed/3.6f ) )
+					if ( !( rigidbody.velocity.magnitude >= maxSpeed/3.6f ) )
 					{
 						FrontLeftWheel.brakeTorque = inputBrake;
 						FrontRightWheel.brakeTorque = inputBrake;
@@ -367,12 +364,12 @@ public class OponentScript : MonoBehaviour
 		{
 			isNitro = true;
 			
-			GameObject nitro = ( GameObject ) UnityEngine.Object.Instantiate( Resources.Load( RuntimeServices.op_Addition( "Nitros/", carName ) ), _transform.position, _transform.rotation );
+			GameObject nitro = ( GameObject ) UnityEngine.Object.Instantiate( Resources.Load( "Nitros/" + carName ), _transform.position, _transform.rotation );
 			nitro.transform.parent = _transform;
-			var t = ( float ) 2;
+			var t = 2f;
 			while ( t >= 0 ){
-				if ( !( ( ( Component ) this ).rigidbody.velocity.magnitude > 50 ) )
-					( ( Component ) this ).rigidbody.velocity = Vector3.Lerp( ( ( Component ) this ).rigidbody.velocity, ( ( Component ) this ).rigidbody.velocity * 2, Time.deltaTime * t );
+				if ( !( rigidbody.velocity.magnitude > 50 ) )
+					rigidbody.velocity = Vector3.Lerp( rigidbody.velocity, rigidbody.velocity * 2, Time.deltaTime * t );
 				t -= Time.deltaTime;
 				yield return null;
 			}
@@ -386,8 +383,8 @@ public class OponentScript : MonoBehaviour
 		if ( !isSlowDown )
 		{
 			isSlowDown = true;
-			( ( Component ) this ).rigidbody.velocity = Vector3.Lerp( ( ( Component ) this ).rigidbody.velocity, ( ( Component ) this ).rigidbody.velocity * 0.25f, Time.deltaTime * 20 );
-			yield return new WaitForSeconds( ( float ) 2 );
+			rigidbody.velocity = Vector3.Lerp( rigidbody.velocity, rigidbody.velocity * 0.25f, Time.deltaTime * 20 );
+			yield return new WaitForSeconds( 2f );
 			isSlowDown = false;
 		}
 	}
@@ -411,7 +408,7 @@ public class OponentScript : MonoBehaviour
 		{
 			isExplosion = true;
 			korpus.renderer.material.color = Color.black;
-			( ( Component ) this ).rigidbody.velocity = Vector3.Lerp( ( ( Component ) this ).rigidbody.velocity, new Vector3( ( ( Component ) this ).rigidbody.velocity.x, ( ( Component ) this ).rigidbody.velocity.y + 2, ( ( Component ) this ).rigidbody.velocity.z ), Time.deltaTime * 10 );
+			rigidbody.velocity = Vector3.Lerp( rigidbody.velocity, new Vector3( rigidbody.velocity.x, rigidbody.velocity.y + 2, rigidbody.velocity.z ), Time.deltaTime * 10 );
 			isSpeedToZero = true;
 			GameObject exp = ( GameObject ) UnityEngine.Object.Instantiate( Resources.Load( "Explosion" ), _transform.position, Quaternion.identity );
 			exp.transform.parent = _transform;
@@ -431,7 +428,7 @@ public class OponentScript : MonoBehaviour
 
 		isExplosion = true;
 		korpus.renderer.material.color = Color.black;
-		( ( Component ) this ).rigidbody.velocity = Vector3.Lerp( ( ( Component ) this ).rigidbody.velocity, new Vector3( ( ( Component ) this ).rigidbody.velocity.x, ( ( Component ) this ).rigidbody.velocity.y + 50, ( ( Component ) this ).rigidbody.velocity.z ), Time.deltaTime * 4 );
+		rigidbody.velocity = Vector3.Lerp( rigidbody.velocity, new Vector3( rigidbody.velocity.x, rigidbody.velocity.y + 50, rigidbody.velocity.z ), Time.deltaTime * 4 );
 		isSpeedToZero = true;
 		GameObject exp = ( GameObject ) UnityEngine.Object.Instantiate( Resources.Load( "Explosion" ), _transform.position, Quaternion.identity );
 		exp.transform.parent = _transform;
