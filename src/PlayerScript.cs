@@ -213,7 +213,7 @@ public class PlayerScript : MonoBehaviour
     {
         GetWaypoints();
         hud = GameObject.FindWithTag("HUD");
-        if (GlobalVars.gameMode == (sbyte)3)
+        if (GlobalVars.gameMode == 3)
         {
             pulimot = (GameObject)Instantiate(Resources.Load("Pulimot"), gun.transform.position, Quaternion.identity);
             pulimot.transform.parent = _transform;
@@ -237,14 +237,14 @@ public class PlayerScript : MonoBehaviour
         s_computerCar3 = computerCar3.GetComponent("OponentScript") as OponentScript;
         // reverseButton exists only for tilt (0) and touch (2) control; CarTouchControl and
         // PlayerMouseControl rely on that.
-        if (GlobalVars.accelerometer == (sbyte)0 || GlobalVars.accelerometer == (sbyte)2)
+        if (GlobalVars.accelerometer == 0 || GlobalVars.accelerometer == 2)
         {
             reverseButton = (GUITexture)GameObject.Find("DownControl").GetComponent(typeof(GUITexture));
         }
 
         // The weapon buttons are looked up only in game mode 3, and every later HitTest on them is
         // guarded by the same mode check.
-        if (GlobalVars.gameMode == (sbyte)3)
+        if (GlobalVars.gameMode == 3)
         {
             joyShield = (GUITexture)GameObject.Find("JoyShield").GetComponent(typeof(GUITexture));
             joyMetra = (GUITexture)GameObject.Find("JoyMetra").GetComponent(typeof(GUITexture));
@@ -262,7 +262,7 @@ public class PlayerScript : MonoBehaviour
         bullets = (GUIText)GameObject.Find("Bullets").GetComponent(typeof(GUIText));
         // Positions are first ranked 5 seconds in and then every second; the CancelInvoke in
         // Update stops this once the race finishes.
-        InvokeRepeating("GetPlayerPosition", (float)5, (float)1);
+        InvokeRepeating("GetPlayerPosition", 5f, 1f);
         audio.enabled = true;
         audio.loop = true;
         audio.PlayOneShot(startEngine);
@@ -285,12 +285,12 @@ public class PlayerScript : MonoBehaviour
     public virtual void Update()
     {
         PlayerMouseControl();
-        if (GlobalVars.gameMode == (sbyte)3 && GlobalVars.accelerometer == (sbyte)1 && isiPhone)
+        if (GlobalVars.gameMode == 3 && GlobalVars.accelerometer == 1 && isiPhone)
         {
             PlayerTouchControl();
         }
         // Touch steering only feeds mp, and only while the race is not over.
-        if (GlobalVars.accelerometer == (sbyte)2 && !CountDown.finish)
+        if (GlobalVars.accelerometer == 2 && !CountDown.finish)
         {
             CarTouchControl();
         }
@@ -375,7 +375,7 @@ public class PlayerScript : MonoBehaviour
                 FrontRightWheel.brakeTorque = 5;
                 FrontLeftWheel.steerAngle = 20;
                 FrontRightWheel.steerAngle = 20;
-                Invoke("SetSpeedToNormal", (float)2);
+                Invoke("SetSpeedToNormal", 2f);
             }
             else
             {
@@ -400,7 +400,7 @@ public class PlayerScript : MonoBehaviour
                 }
                 if (isiPhone == true)
                 {
-                    if (GlobalVars.accelerometer == (sbyte)0)
+                    if (GlobalVars.accelerometer == 0)
                     {
                         // Motor torque is only written below maxSpeed; above it the wheels keep
                         // the last value set.
@@ -414,7 +414,7 @@ public class PlayerScript : MonoBehaviour
                         FrontLeftWheel.steerAngle = Input.acceleration.x;
                         FrontRightWheel.steerAngle = Input.acceleration.x;
                     }
-                    else if (GlobalVars.accelerometer == (sbyte)1)
+                    else if (GlobalVars.accelerometer == 1)
                     {
                         JoystickBase joy = JoystickBase.GetInstance("joystick");
                         if (joy != null)
@@ -437,7 +437,7 @@ public class PlayerScript : MonoBehaviour
                             }
                             else
                             {
-                                korpus.renderer.materials[1].SetColor("_Emission", new Color((float)0.2, (float)0.2, (float)0.2));
+                                korpus.renderer.materials[1].SetColor("_Emission", new Color(0.2f, 0.2f, 0.2f));
                                 reverse = 1;
                             }
                             FrontLeftWheel.steerAngle = dir.x;
@@ -532,7 +532,7 @@ public class PlayerScript : MonoBehaviour
         if (EngineRPM <= MinEngineRPM)
         {
             AppropriateGear = CurrentGear;
-            for (int j = GearRatio.Length - 1; j >= 0; j += -1)
+            for (int j = GearRatio.Length - 1; j >= 0; j--)
             {
                 if (FrontLeftWheel.rpm * GearRatio[j] > MinEngineRPM)
                 {
@@ -600,12 +600,9 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public virtual void GetPlayerPosition()
     {
-        float distToSelf;
-        distToSelf = default(float);
-        float distanceSelfWaypoint;
-        distanceSelfWaypoint = default(float);
-        float distToBest;
-        distToBest = default(float);
+        float distToSelf = default(float);
+        float distanceSelfWaypoint = default(float);
+        float distToBest = default(float);
         int currentComputer1Position = 1;
         int currentComputer2Position = 2;
         int currentComputer3Position = 3;
@@ -970,7 +967,7 @@ public class PlayerScript : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            if (GlobalVars.accelerometer == (sbyte)0 || GlobalVars.accelerometer == (sbyte)2)
+            if (GlobalVars.accelerometer == 0 || GlobalVars.accelerometer == 2)
             {
                 if (reverseButton != null && reverseButton.HitTest(Input.mousePosition))
                 {
@@ -980,7 +977,7 @@ public class PlayerScript : MonoBehaviour
                 else
                 {
                     reverse = 1;
-                    korpus.renderer.materials[1].SetColor("_Emission", new Color((float)0.2, (float)0.2, (float)0.2));
+                    korpus.renderer.materials[1].SetColor("_Emission", new Color(0.2f, 0.2f, 0.2f));
                 }
             }
             if (pauseButton != null && pauseButton.HitTest(Input.mousePosition) && Time.timeScale > 0)
@@ -988,7 +985,7 @@ public class PlayerScript : MonoBehaviour
                 Time.timeScale = 0;
                 // The pause button works only while time is running; the "Pausa" object is spawned
                 // at (0.5, 0.5).
-                Instantiate(Resources.Load("Pausa"), new Vector3((float)0.5, (float)0.5, 0), Quaternion.identity);
+                Instantiate(Resources.Load("Pausa"), new Vector3(0.5f, 0.5f, 0), Quaternion.identity);
             }
             if (GlobalVars.gameMode == 3 && !CountDown.finish)
             {
@@ -996,11 +993,11 @@ public class PlayerScript : MonoBehaviour
                 // projectile.
                 if (joyMetra.HitTest(Input.mousePosition))
                 {
-                    StartCoroutine_Auto(ShootRocket((float)0.15));
+                    StartCoroutine_Auto(ShootRocket(0.15f));
                 }
                 else if (joyGrenade.HitTest(Input.mousePosition))
                 {
-                    StartCoroutine_Auto(ThrowGrenade((float)1));
+                    StartCoroutine_Auto(ThrowGrenade(1f));
                 }
                 else if (joyShield.HitTest(Input.mousePosition))
                 {
@@ -1032,7 +1029,7 @@ public class PlayerScript : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             reverse = 1;
-            korpus.renderer.materials[1].SetColor("_Emission", new Color((float)0.2, (float)0.2, (float)0.2));
+            korpus.renderer.materials[1].SetColor("_Emission", new Color(0.2f, 0.2f, 0.2f));
         }
     }
 
@@ -1051,11 +1048,11 @@ public class PlayerScript : MonoBehaviour
                 {
                     if (joyMetra.HitTest(t.position))
                     {
-                        StartCoroutine_Auto(ShootRocket((float)0.15));
+                        StartCoroutine_Auto(ShootRocket(0.15f));
                     }
                     else if (joyGrenade.HitTest(t.position))
                     {
-                        StartCoroutine_Auto(ThrowGrenade((float)1));
+                        StartCoroutine_Auto(ThrowGrenade(1f));
                     }
                     else if (joyShield.HitTest(t.position))
                     {
@@ -1112,8 +1109,7 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public virtual void GetWheelGroundHit()
     {
-        WheelHit wheelHit;
-        wheelHit = default(WheelHit);
+        WheelHit wheelHit = default(WheelHit);
         if (FrontLeftWheel.GetGroundHit(out wheelHit) || FrontRightWheel.GetGroundHit(out wheelHit))
         {
             if (!shadow.activeSelf)
@@ -1150,19 +1146,19 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider col)
     {
-        if ((string)col.name == "Accelerator")
+        if (col.name == "Accelerator")
         {
             StartCoroutine_Auto(StartNitro());
         }
         else
         {
-            if ((string)col.name == "Desaccelerator")
+            if (col.name == "Desaccelerator")
             {
                 StartCoroutine_Auto(SlowDown());
             }
             else
             {
-                if ((string)col.name == "valod" && currentWaypointLap - currentLap > 0)
+                if (col.name == "valod" && currentWaypointLap - currentLap > 0)
                 {
 
                     currentLap = currentWaypointLap;
@@ -1269,7 +1265,7 @@ public class PlayerScript : MonoBehaviour
         yield return new WaitForSeconds(3);
         lastLapTime = time;
         index++;
-        lastLapTimeTxt.text = (string.Empty);
+        lastLapTimeTxt.text = string.Empty;
     }
 
     /// <summary>
@@ -1282,13 +1278,13 @@ public class PlayerScript : MonoBehaviour
         {
             if (other.relativeVelocity.magnitude > 2)
             {
-                if ((string)other.collider.name == "pista" || (string)other.collider.tag == "pat")
+                if (other.collider.name == "pista" || other.collider.tag == "pat")
                 {
                     audio.PlayOneShot(carHit);
                 }
                 else
                 {
-                    if (other.relativeVelocity.magnitude > 5 && (string)other.collider.tag == "ComputerCar")
+                    if (other.relativeVelocity.magnitude > 5 && other.collider.tag == "ComputerCar")
                     {
                         audio.PlayOneShot(carCrash);
 
@@ -1297,7 +1293,7 @@ public class PlayerScript : MonoBehaviour
                 }
             }
             // Any touch with a "pat" object turns the car back toward its waypoint.
-            if ((string)other.collider.tag == "pat")
+            if (other.collider.tag == "pat")
             {
                 StartCoroutine_Auto(AlignCar());
             }
@@ -1312,10 +1308,8 @@ public class PlayerScript : MonoBehaviour
     public virtual IEnumerator AlignCar()
     {
         float t = 1f;
-        Vector3 relativePos;
-        relativePos = default(Vector3);
-        Quaternion rotation;
-        rotation = default(Quaternion);
+        Vector3 relativePos = default(Vector3);
+        Quaternion rotation = default(Quaternion);
         while (t >= 0)
         {
             rigidbody.freezeRotation = true;
@@ -1420,7 +1414,7 @@ public class PlayerScript : MonoBehaviour
         {
             mp = 0;
         }
-        return !touchedButton ? true : false;
+        return !touchedButton;
     }
 
     /// <summary>
@@ -1455,7 +1449,7 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public virtual void AddBullet(string weapon)
     {
-        if ((string)weapon == "shield")
+        if (weapon == "shield")
         {
             shieldN++;
             hud.SendMessage("SetWeaponIcon", 1);
@@ -1463,7 +1457,7 @@ public class PlayerScript : MonoBehaviour
         }
         else
         {
-            if ((string)weapon == "metra")
+            if (weapon == "metra")
             {
                 rocketN = rocketN + 20;
                 hud.SendMessage("SetWeaponIcon", 4);
@@ -1471,7 +1465,7 @@ public class PlayerScript : MonoBehaviour
             }
             else
             {
-                if ((string)weapon == "grenade")
+                if (weapon == "grenade")
                 {
                     grenadeN = grenadeN + 3;
                     hud.SendMessage("SetWeaponIcon", 2);
@@ -1479,7 +1473,7 @@ public class PlayerScript : MonoBehaviour
                 }
                 else
                 {
-                    if ((string)weapon == "misil")
+                    if (weapon == "misil")
                     {
                         projectileN++;
                         hud.SendMessage("SetWeaponIcon", 3);
