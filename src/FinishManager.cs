@@ -288,9 +288,9 @@ public class FinishManager : MonoBehaviour
 		// component is destroyed or the scene changes.
 		while (true)
 		{
-			(this.touch as Component).gameObject.SetActive(true);
+			this.touch.gameObject.SetActive(true);
 			yield return new WaitForSeconds(0.5f);
-			(this.touch as Component).gameObject.SetActive(false);
+			this.touch.gameObject.SetActive(false);
 			yield return new WaitForSeconds(0.5f);
 		}
 	}

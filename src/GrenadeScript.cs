@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class GrenadeScript : MonoBehaviour
@@ -24,25 +23,25 @@ public class GrenadeScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (!(Time.time <= creationTime + (float)lifeTime))
+		if (!(Time.time <= creationTime + lifeTime))
 		{
-			Destroy(((Component)this).gameObject);
+			Destroy(gameObject);
 			Detonate();
 		}
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Object)((Component)other).gameObject).name != "PlayerCar")
+		if (other.gameObject.name != "PlayerCar")
 		{
-			Destroy(((Component)this).gameObject);
+			Destroy(gameObject);
 			Detonate();
 		}
 	}
 
 	public virtual void Detonate()
 	{
-		GameObject explosion = (GameObject)Instantiate(currentDetonator, ((Component)this).transform.position, Quaternion.identity);
+		GameObject explosion = (GameObject)Instantiate(currentDetonator, transform.position, Quaternion.identity);
 		Destroy(explosion, explosionLife);
 	}
 

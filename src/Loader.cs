@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -11,31 +10,31 @@ public class Loader : MonoBehaviour
 		int width = Screen.width;
 		if (width <= 480)
 		{
-			((Component)this).guiText.fontSize = 22;
+			guiText.fontSize = 22;
 		}
 		else if (width <= 800)
 		{
-			((Component)this).guiText.fontSize = 36;
+			guiText.fontSize = 36;
 		}
 		else if (width <= 854)
 		{
-			((Component)this).guiText.fontSize = 39;
+			guiText.fontSize = 39;
 		}
 		else if (width <= 960)
 		{
-			((Component)this).guiText.fontSize = 44;
+			guiText.fontSize = 44;
 		}
 		else if (width <= 1024)
 		{
-			((Component)this).guiText.fontSize = 47;
+			guiText.fontSize = 47;
 		}
 		else if (width <= 1280)
 		{
-			((Component)this).guiText.fontSize = 58;
+			guiText.fontSize = 58;
 		}
 		else
 		{
-			((Component)this).guiText.fontSize = 91;
+			guiText.fontSize = 91;
 		}
 		StartCoroutine("Loading");
 		if (GlobalVars.track != string.Empty)
@@ -55,19 +54,19 @@ public class Loader : MonoBehaviour
 			switch (cycleCount)
 			{
 			case 0:
-				((Component)this).guiText.text = "<color='#666666'>Loading</color>";
+				guiText.text = "<color='#666666'>Loading</color>";
 				cycleCount++;
 				break;
 			case 1:
-				((Component)this).guiText.text = "<color='#666666'>Loading.</color>";
+				guiText.text = "<color='#666666'>Loading.</color>";
 				cycleCount++;
 				break;
 			case 2:
-				((Component)this).guiText.text = "<color='#666666'>Loading..</color>";
+				guiText.text = "<color='#666666'>Loading..</color>";
 				cycleCount++;
 				break;
 			case 3:
-				((Component)this).guiText.text = "<color='#666666'>Loading...</color>";
+				guiText.text = "<color='#666666'>Loading...</color>";
 				cycleCount++;
 				break;
 			default:
@@ -83,7 +82,7 @@ public class Loader : MonoBehaviour
 		AsyncOperation async = Application.LoadLevelAsync(levelToLoad);
 		while (!async.isDone)
 		{
-			MonoBehaviour.print(RuntimeServices.op_Addition("%: ", (object)async.progress));
+			MonoBehaviour.print("%: " + async.progress);
 			yield return null;
 		}
 	}

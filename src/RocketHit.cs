@@ -15,6 +15,6 @@ public class RocketHit : MonoBehaviour {
 				collider.transform.parent.transform.parent.SendMessage("GetHitted");
 			
 		}
-		Destroy(gameObject.gameObject);
+		Destroy(gameObject);
 	}
 }

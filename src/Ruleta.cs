@@ -6,7 +6,6 @@
  * or Escape load other scenes.
  */
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -194,8 +193,8 @@ public class Ruleta : MonoBehaviour
 			speedJeep = speedJeepEsp;
 		}
 		// Wraps the texts in rich-text colour tags, grey for the title and white for the hint.
-		title.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#666666'>", textCar), "</color>");
-		infoText.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#FFFFFF'>", info), "</color>");
+		title.text = "<color='#666666'>" + textCar + "</color>";
+		infoText.text = "<color='#FFFFFF'>" + info + "</color>";
 		// Takes the starting angle as the first snap reference.
 		pos = transform.eulerAngles.z;
 	}

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -64,7 +63,7 @@ public class TrackSelection : MonoBehaviour
 	public virtual void Start()
 	{
 		GlobalVars.track = string.Empty;
-		initScale = ((Component)track1).transform.localScale;
+		initScale = track1.transform.localScale;
 		float width = Screen.width;
 		if (width <= 480f)
 		{
@@ -121,8 +120,8 @@ public class TrackSelection : MonoBehaviour
 		{
 			noteText = textSingle;
 		}
-		title.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#666666'>", textSelectTrack), "</color>");
-		info.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("<color='#FFFFFF'>", noteText), "</color>");
+		title.text = "<color='#666666'>" + textSelectTrack + "</color>";
+		info.text = "<color='#FFFFFF'>" + noteText + "</color>";
 		Tracks();
 	}
 
@@ -158,25 +157,25 @@ public class TrackSelection : MonoBehaviour
 		}
 		if (GlobalVars.track == string.Empty)
 		{
-			((Component)next).gameObject.SetActive(false);
+			next.gameObject.SetActive(false);
 		}
 		else
 		{
-			((Component)next).gameObject.SetActive(true);
+			next.gameObject.SetActive(true);
 		}
 		if (!Input.GetMouseButtonDown(0))
 		{
 			return;
 		}
-		if (((GUIElement)back).HitTest(Input.mousePosition))
+		if (back.HitTest(Input.mousePosition))
 		{
 			Application.LoadLevel("ruleta");
 		}
-		else if (((GUIElement)next).HitTest(Input.mousePosition) && GlobalVars.track != string.Empty)
+		else if (next.HitTest(Input.mousePosition) && GlobalVars.track != string.Empty)
 		{
 			Application.LoadLevel("loader");
 		}
-		else if (((GUIElement)track1).HitTest(Input.mousePosition))
+		else if (track1.HitTest(Input.mousePosition))
 		{
 			if (!(GlobalVars.track == "track1"))
 			{
@@ -187,9 +186,9 @@ public class TrackSelection : MonoBehaviour
 			{
 				Application.LoadLevel("loader");
 			}
-			iTween.ScaleTo(((Component)track1).gameObject, initScale * 1.1f, 0.25f);
+			iTween.ScaleTo(track1.gameObject, initScale * 1.1f, 0.25f);
 		}
-		else if (((GUIElement)track2).HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track2") == 1)
+		else if (track2.HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track2") == 1)
 		{
 			if (!(GlobalVars.track == "track2"))
 			{
@@ -200,9 +199,9 @@ public class TrackSelection : MonoBehaviour
 			{
 				Application.LoadLevel("loader");
 			}
-			iTween.ScaleTo(((Component)track2).gameObject, initScale * 1.1f, 0.25f);
+			iTween.ScaleTo(track2.gameObject, initScale * 1.1f, 0.25f);
 		}
-		else if (((GUIElement)track3).HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track3") == 1)
+		else if (track3.HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track3") == 1)
 		{
 			if (!(GlobalVars.track == "track3"))
 			{
@@ -213,9 +212,9 @@ public class TrackSelection : MonoBehaviour
 			{
 				Application.LoadLevel("loader");
 			}
-			iTween.ScaleTo(((Component)track3).gameObject, initScale * 1.1f, 0.25f);
+			iTween.ScaleTo(track3.gameObject, initScale * 1.1f, 0.25f);
 		}
-		else if (((GUIElement)track4).HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track4") == 1)
+		else if (track4.HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track4") == 1)
 		{
 			if (!(GlobalVars.track == "track4"))
 			{
@@ -226,9 +225,9 @@ public class TrackSelection : MonoBehaviour
 			{
 				Application.LoadLevel("loader");
 			}
-			iTween.ScaleTo(((Component)track4).gameObject, initScale * 1.1f, 0.25f);
+			iTween.ScaleTo(track4.gameObject, initScale * 1.1f, 0.25f);
 		}
-		else if (((GUIElement)track5).HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track5") == 1)
+		else if (track5.HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track5") == 1)
 		{
 			if (!(GlobalVars.track == "track5"))
 			{
@@ -239,9 +238,9 @@ public class TrackSelection : MonoBehaviour
 			{
 				Application.LoadLevel("loader");
 			}
-			iTween.ScaleTo(((Component)track5).gameObject, initScale * 1.1f, 0.25f);
+			iTween.ScaleTo(track5.gameObject, initScale * 1.1f, 0.25f);
 		}
-		else if (((GUIElement)track6).HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track6") == 1)
+		else if (track6.HitTest(Input.mousePosition) && PlayerPrefs.GetInt("track6") == 1)
 		{
 			if (!(GlobalVars.track == "track6"))
 			{
@@ -252,7 +251,7 @@ public class TrackSelection : MonoBehaviour
 			{
 				Application.LoadLevel("loader");
 			}
-			iTween.ScaleTo(((Component)track6).gameObject, initScale * 1.1f, 0.25f);
+			iTween.ScaleTo(track6.gameObject, initScale * 1.1f, 0.25f);
 		}
 		else
 		{
@@ -263,12 +262,12 @@ public class TrackSelection : MonoBehaviour
 	public virtual void ResetScale()
 	{
 		GlobalVars.track = string.Empty;
-		((Component)track1).transform.localScale = initScale;
-		((Component)track2).transform.localScale = initScale;
-		((Component)track3).transform.localScale = initScale;
-		((Component)track4).transform.localScale = initScale;
-		((Component)track5).transform.localScale = initScale;
-		((Component)track6).transform.localScale = initScale;
+		track1.transform.localScale = initScale;
+		track2.transform.localScale = initScale;
+		track3.transform.localScale = initScale;
+		track4.transform.localScale = initScale;
+		track5.transform.localScale = initScale;
+		track6.transform.localScale = initScale;
 	}
 
 	public virtual void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, Color inColor)
