@@ -235,9 +235,8 @@ public class CountDown : MonoBehaviour
 		
 		if (GlobalVars.wrongWay == true && this.stop == null)
 		{
-			// Created only while none exists and wrongWay is set; the position works out to (0.5,
-			// 0.5, 1).
-			this.stop = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Stop"), new Vector3((0.5f + 2000.0f) - 2000.0f, (0.5f + 2000.0f) - 2000.0f, 1 + 2000.0f - 2000.0f), Quaternion.identity);
+			// Created only while none exists and wrongWay is set.
+			this.stop = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Stop"), new Vector3(0.5f, 0.5f, 1), Quaternion.identity);
 		}
 		else{
 			if (GlobalVars.wrongWay == false && this.stop != null)
@@ -302,7 +301,7 @@ public class CountDown : MonoBehaviour
 		
 		yield return new WaitForSeconds(3);
 		
-		UnityEngine.Object.Instantiate(Resources.Load("Finish"), new Vector3((0.5f + 2000.0f) - 2000.0f, (0.5f + 2000.0f) - 2000.0f, 0 + 2000.0f - 2000.0f), Quaternion.identity);
+		UnityEngine.Object.Instantiate(Resources.Load("Finish"), new Vector3(0.5f, 0.5f, 0), Quaternion.identity);
 	}
 	
 	
@@ -347,7 +346,7 @@ public class CountDown : MonoBehaviour
 		// flag keeps it from showing in later races.
 		if (GlobalVars.accelerometer == 0 && PlayerPrefs.GetInt("Tilt") == 0)
 		{
-			GameObject tilt = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Tilt"), new Vector3((0.5f + 2000.0f) - 2000.0f, (0.5f + 2000.0f) - 2000.0f, 1 + 2000.0f - 2000.0f), Quaternion.identity);
+			GameObject tilt = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Tilt"), new Vector3(0.5f, 0.5f, 1), Quaternion.identity);
 			
 			yield return new WaitForSeconds(0.5f);
 			
@@ -373,7 +372,7 @@ public class CountDown : MonoBehaviour
 		}
 		else if (GlobalVars.accelerometer == 2 && PlayerPrefs.GetInt("Touch") == 0)
 		{
-			GameObject touch = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Touch"), new Vector3((0.5f + 2000.0f) - 2000.0f, (0.5f + 2000.0f) - 2000.0f, 1 + 2000.0f - 2000.0f), Quaternion.identity);
+			GameObject touch = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Touch"), new Vector3(0.5f, 0.5f, 1), Quaternion.identity);
 			
 			yield return new WaitForSeconds(0.5f);
 			
