@@ -22,8 +22,7 @@ public class SkidMarks : MonoBehaviour
     
     public virtual void Update()
     {
-        RaycastHit hit;
-        hit = default(RaycastHit);
+        RaycastHit hit = default(RaycastHit);
         // The ray starts at the collider's centre in world space and reaches suspension distance
         // plus radius; a miss places the object at full suspension drop instead.
         Vector3 ColliderCenterPoint = this.CorrespondingCollider.transform.TransformPoint(this.CorrespondingCollider.center);
@@ -36,8 +35,7 @@ public class SkidMarks : MonoBehaviour
             this.transform.position = ColliderCenterPoint - (this.CorrespondingCollider.transform.up * this.CorrespondingCollider.suspensionDistance);
         }
         
-        WheelHit CorrespondingGroundHit;
-        CorrespondingGroundHit = default(WheelHit);
+        WheelHit CorrespondingGroundHit = default(WheelHit);
         this.CorrespondingCollider.GetGroundHit(out CorrespondingGroundHit);
         
         // The thresholds form hysteresis: marks turn on above 0.8 and off at 0.75 or below, and

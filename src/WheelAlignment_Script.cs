@@ -99,8 +99,7 @@ public class WheelAlignment_Script : MonoBehaviour
 	
 	public virtual void Skidmark()
 	{
-		RaycastHit hit;
-		hit = default(RaycastHit);
+		RaycastHit hit = default(RaycastHit);
 		Vector3 ColliderCenterPoint = this.CorrespondingCollider.transform.TransformPoint(this.CorrespondingCollider.center);
 		if (Physics.Raycast(ColliderCenterPoint, -this.CorrespondingCollider.transform.up, out hit, this.CorrespondingCollider.suspensionDistance + this.CorrespondingCollider.radius))
 		{
@@ -111,8 +110,7 @@ public class WheelAlignment_Script : MonoBehaviour
 			this.transform.position = ColliderCenterPoint - (this.CorrespondingCollider.transform.up * this.CorrespondingCollider.suspensionDistance);
 		}
 		
-		WheelHit CorrespondingGroundHit;
-		CorrespondingGroundHit = default(WheelHit);
+		WheelHit CorrespondingGroundHit = default(WheelHit);
 		this.CorrespondingCollider.GetGroundHit(out CorrespondingGroundHit);
 		
 		if (Mathf.Abs(CorrespondingGroundHit.sidewaysSlip) > 0.8f)
