@@ -127,17 +127,17 @@ public class FinishManager : MonoBehaviour
 	{
 		// Sizes scale linearly with Screen.width from a base of 480; at 960 wide the title gets 22
 		// * 960 / 480 = 44.
-		float h = Screen.width;
+		float width = Screen.width;
 		
-		this.complete.fontSize = (int) (22 * h / 480.0f);
-		this.result.fontSize = (int) (20 * h / 480.0f);
-		this.finished.fontSize = (int) (18 * h / 480.0f);
-		this.lap1.fontSize = (int) (16 * h / 480.0f);
-		this.lap2.fontSize = (int) (16 * h / 480.0f);
-		this.lap3.fontSize = (int) (16 * h / 480.0f);
-		this.total.fontSize = (int) (16 * h / 480.0f);
-		this.touch.fontSize = (int) (22 * h / 480.0f);
-		this.nextTrack.fontSize = (int) (16 * h / 480.0f);
+		this.complete.fontSize = (int) (22 * width / 480.0f);
+		this.result.fontSize = (int) (20 * width / 480.0f);
+		this.finished.fontSize = (int) (18 * width / 480.0f);
+		this.lap1.fontSize = (int) (16 * width / 480.0f);
+		this.lap2.fontSize = (int) (16 * width / 480.0f);
+		this.lap3.fontSize = (int) (16 * width / 480.0f);
+		this.total.fontSize = (int) (16 * width / 480.0f);
+		this.touch.fontSize = (int) (22 * width / 480.0f);
+		this.nextTrack.fontSize = (int) (16 * width / 480.0f);
 		
 		// Any language value other than spanish, including null, falls back to English.
 		if (GlobalVars.language == "spanish")

@@ -148,7 +148,7 @@ public class PlayerScript : MonoBehaviour
     /// Steering value from CarTouchControl, clamped to -1..1 and used as the raw steer angle in
     /// touch mode.
     /// </summary>
-    private float mp;
+    private float touchSteer;
     private GameObject shadow;
     private Transform _transform;
     private GameObject hud;
@@ -289,7 +289,7 @@ public class PlayerScript : MonoBehaviour
         {
             PlayerTouchControl();
         }
-        // Touch steering only feeds mp, and only while the race is not over.
+        // Touch steering only feeds touchSteer, and only while the race is not over.
         if (GlobalVars.accelerometer == 2 && !CountDown.finish)
         {
             CarTouchControl();
@@ -447,14 +447,14 @@ public class PlayerScript : MonoBehaviour
                     else
                     {
                         // Touch mode: torque always follows reverse, and steering comes from the
-                        // mp value that CarTouchControl builds up.
+                        // touchSteer value that CarTouchControl builds up.
                         if (fSpeed < maxSpeed)
                         {
                             FrontLeftWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear]) * reverse;
                             FrontRightWheel.motorTorque = (EngineTorque / GearRatio[CurrentGear]) * reverse;
                         }
-                        FrontLeftWheel.steerAngle = mp;
-                        FrontRightWheel.steerAngle = mp;
+                        FrontLeftWheel.steerAngle = touchSteer;
+                        FrontRightWheel.steerAngle = touchSteer;
                     }
                 }
                 else
@@ -601,7 +601,7 @@ public class PlayerScript : MonoBehaviour
     public virtual void GetPlayerPosition()
     {
         float distToSelf = default(float);
-        float distanceSelfWaypoint = default(float);
+        float distToOther = default(float);
         float distToBest = default(float);
         int currentComputer1Position = 1;
         int currentComputer2Position = 2;
@@ -631,8 +631,8 @@ public class PlayerScript : MonoBehaviour
                     if (currentWaypoint >= s_computerCar1.currentWaypoint)
                     {
                         distToSelf = Vector3.Distance(_transform.position, waypoints[currentWaypoint].position);
-                        distanceSelfWaypoint = Vector3.Distance(computerCar1.transform.position, waypoints[currentWaypoint].position);
-                        if (distToSelf - distanceSelfWaypoint <= 0)
+                        distToOther = Vector3.Distance(computerCar1.transform.position, waypoints[currentWaypoint].position);
+                        if (distToSelf - distToOther <= 0)
                         {
                             currentPlayerPosition--;
                             currentComputer1Position++;
@@ -660,8 +660,8 @@ public class PlayerScript : MonoBehaviour
                     if (currentWaypoint >= s_computerCar2.currentWaypoint)
                     {
                         distToSelf = Vector3.Distance(_transform.position, waypoints[currentWaypoint].position);
-                        distanceSelfWaypoint = Vector3.Distance(computerCar2.transform.position, waypoints[currentWaypoint].position);
-                        if (distToSelf - distanceSelfWaypoint <= 0)
+                        distToOther = Vector3.Distance(computerCar2.transform.position, waypoints[currentWaypoint].position);
+                        if (distToSelf - distToOther <= 0)
                         {
                             currentPlayerPosition--;
                             currentComputer2Position++;
@@ -689,8 +689,8 @@ public class PlayerScript : MonoBehaviour
                     if (currentWaypoint >= s_computerCar3.currentWaypoint)
                     {
                         distToSelf = Vector3.Distance(_transform.position, waypoints[currentWaypoint].position);
-                        distanceSelfWaypoint = Vector3.Distance(computerCar3.transform.position, waypoints[currentWaypoint].position);
-                        if (distToSelf - distanceSelfWaypoint <= 0)
+                        distToOther = Vector3.Distance(computerCar3.transform.position, waypoints[currentWaypoint].position);
+                        if (distToSelf - distToOther <= 0)
                         {
                             currentPlayerPosition--;
                             currentComputer3Position++;
@@ -722,8 +722,8 @@ public class PlayerScript : MonoBehaviour
                         if (s_computerCar3.currentWaypoint >= s_computerCar1.currentWaypoint)
                         {
                             distToBest = Vector3.Distance(computerCar3.transform.position, waypoints[currentWaypoint].position);
-                            distanceSelfWaypoint = Vector3.Distance(computerCar1.transform.position, waypoints[currentWaypoint].position);
-                            if (distToBest - distanceSelfWaypoint <= 0)
+                            distToOther = Vector3.Distance(computerCar1.transform.position, waypoints[currentWaypoint].position);
+                            if (distToBest - distToOther <= 0)
                             {
                                 currentComputer3Position--;
                                 currentComputer1Position++;
@@ -751,8 +751,8 @@ public class PlayerScript : MonoBehaviour
                         if (s_computerCar3.currentWaypoint >= s_computerCar2.currentWaypoint)
                         {
                             distToBest = Vector3.Distance(computerCar3.transform.position, waypoints[currentWaypoint].position);
-                            distanceSelfWaypoint = Vector3.Distance(computerCar2.transform.position, waypoints[currentWaypoint].position);
-                            if (distToBest - distanceSelfWaypoint <= 0)
+                            distToOther = Vector3.Distance(computerCar2.transform.position, waypoints[currentWaypoint].position);
+                            if (distToBest - distToOther <= 0)
                             {
                                 currentComputer3Position--;
                                 currentComputer2Position++;
@@ -780,8 +780,8 @@ public class PlayerScript : MonoBehaviour
                         if (s_computerCar2.currentWaypoint >= s_computerCar1.currentWaypoint)
                         {
                             distToBest = Vector3.Distance(computerCar2.transform.position, waypoints[currentWaypoint].position);
-                            distanceSelfWaypoint = Vector3.Distance(computerCar1.transform.position, waypoints[currentWaypoint].position);
-                            if (distToBest - distanceSelfWaypoint <= 0)
+                            distToOther = Vector3.Distance(computerCar1.transform.position, waypoints[currentWaypoint].position);
+                            if (distToBest - distToOther <= 0)
                             {
                                 currentComputer2Position--;
                                 currentComputer1Position++;
@@ -1236,21 +1236,21 @@ public class PlayerScript : MonoBehaviour
 
     /// <summary>
     /// Formats seconds as minutes:seconds:hundredths, e.g. 75.37 gives 1, 15 and (int)7537 % 100 =
-    /// 37, shown as "01:15:37". A k below 10 gets a leading zero.
+    /// 37, shown as "01:15:37". A fraction below 10 gets a leading zero.
     /// </summary>
     public virtual string FormatTime(float time)
     {
-        int i = (int)time / 60;
-        int j = (int)time % 60;
-        int k = (int)(time * 100);
-        k %= 100;
+        int minutes = (int)time / 60;
+        int seconds = (int)time % 60;
+        int fraction = (int)(time * 100);
+        fraction %= 100;
         string result = null;
-        if (i < 10) result = "0" + i.ToString() + ":";
-        else result = i.ToString() + ":";
-        if (j < 10) result = result + "0" + j.ToString();
-        else result = result + j.ToString();
-        if (k < 10) result = result + ":0" + k.ToString();
-        else result = result + ":" + k.ToString();
+        if (minutes < 10) result = "0" + minutes.ToString() + ":";
+        else result = minutes.ToString() + ":";
+        if (seconds < 10) result = result + "0" + seconds.ToString();
+        else result = result + seconds.ToString();
+        if (fraction < 10) result = result + ":0" + fraction.ToString();
+        else result = result + ":" + fraction.ToString();
         return result;
     }
 
@@ -1367,9 +1367,9 @@ public class PlayerScript : MonoBehaviour
 
     /// <summary>
     /// While held, a press on either screen half steers unless it lands on a button. Each frame
-    /// adds 0.05 toward that side, and first resets to 0 if mp pointed the other way, so holding
-    /// right for 20 frames reaches 1 (10 degrees after steerFactor). The exact centre changes
-    /// nothing, and release recentres. Returns true when no button was under the press.
+    /// adds 0.05 toward that side, and first resets to 0 if touchSteer pointed the other way, so
+    /// holding right for 20 frames reaches 1 (10 degrees after steerFactor). The exact centre
+    /// changes nothing, and release recentres. Returns true when no button was under the press.
     /// </summary>
     public virtual bool CarTouchControl()
     {
@@ -1393,26 +1393,26 @@ public class PlayerScript : MonoBehaviour
                 float mouseX = Input.mousePosition.x;
                 if (mouseX > Screen.width / 2)
                 {
-                    if (mp < 0)
+                    if (touchSteer < 0)
                     {
-                        mp = 0;
+                        touchSteer = 0;
                     }
-                    mp += 0.05f;
+                    touchSteer += 0.05f;
                 }
                 else if (mouseX < Screen.width / 2)
                 {
-                    if (mp > 0)
+                    if (touchSteer > 0)
                     {
-                        mp = 0;
+                        touchSteer = 0;
                     }
-                    mp -= 0.05f;
+                    touchSteer -= 0.05f;
                 }
-                mp = Mathf.Clamp(mp, -1f, 1f);
+                touchSteer = Mathf.Clamp(touchSteer, -1f, 1f);
             }
         }
         if (Input.GetMouseButtonUp(0))
         {
-            mp = 0;
+            touchSteer = 0;
         }
         return !touchedButton;
     }

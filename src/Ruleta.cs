@@ -21,9 +21,9 @@ public class Ruleta : MonoBehaviour
 	/// The wheel angle plus the pointer height divided by six, captured on press so that dragging
 	/// turns the wheel by the pointer's travel.
 	/// </summary>
-	private float valod1;
+	private float dragStart;
 
-	private float valod2;
+	private float dragAngle;
 
 	/// <summary>
 	/// The last snapped wheel angle, used as the reference for choosing which way to snap on
@@ -207,19 +207,19 @@ public class Ruleta : MonoBehaviour
 		}
 		if (Input.GetMouseButtonDown(0))
 		{
-			// Example: with the wheel at 120 and the pointer at y 300, valod1 is 170. Dragging
-			// down to y 240 then gives valod2 130, which turns the wheel by 10 degrees.
-			valod1 = transform.eulerAngles.z + Input.mousePosition.y / 6f;
+			// Example: with the wheel at 120 and the pointer at y 300, dragStart is 170. Dragging
+			// down to y 240 then gives dragAngle 130, which turns the wheel by 10 degrees.
+			dragStart = transform.eulerAngles.z + Input.mousePosition.y / 6f;
 			tiltAroundX = 0f;
 		}
 		else if (Input.GetMouseButton(0))
 		{
-			valod2 = valod1 - Input.mousePosition.y / 6f;
+			dragAngle = dragStart - Input.mousePosition.y / 6f;
 			// Drag results of 2 or less are not applied, and the wheel stays at its last applied
 			// angle.
-			if (!(valod2 <= 2f))
+			if (!(dragAngle <= 2f))
 			{
-				transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, valod2);
+				transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, dragAngle);
 			}
 			tiltAroundX = Input.mousePosition.x * Time.deltaTime * -0.1f;
 		}
